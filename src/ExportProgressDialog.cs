@@ -175,11 +175,10 @@ public sealed class ExportProgressDialog : Form
 
     private void OnCancelClick(object sender, EventArgs e)
     {
-        // ThreadState is compared for exact equality with Running, so no other flag may be set.
-        // While paused the thread is Suspended, and while it waits in Invoke it is in
-        // WaitSleepJoin, so a click in those states does nothing.
-        bool isRunning = this.exportThread != null && this.exportThread.ThreadState == ThreadState.Running;
-        if (isRunning)
+        // Any started thread is aborted, whether it is running, waiting in Invoke
+        // (WaitSleepJoin) or paused (Suspended); a thread that has already ended is left as it is.
+        bool isStarted = this.exportThread != null;
+        if (isStarted)
         {
             // Abort raises ThreadAbortException in the export thread. The catch (Exception) blocks
             // there catch it, but the runtime rethrows it at the end of each catch, so the thread

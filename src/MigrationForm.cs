@@ -57,13 +57,13 @@ public sealed partial class MigrationForm : Form {
         this.enableLog = enableLog;
         this.SetLogFilePath(logDirectory);
         if ((this.enableLog)) {
-            // logDirectory is concatenated without a separator, so it must end in a backslash. For
-            // example "C:\data\" gives the directory "C:\data\log".
-            Directory.CreateDirectory(this.GetLogFilePath() + "log");
+            // logDirectory is joined to "log" with a separator, so "C:\data" gives the directory
+            // "C:\data\log".
+            Directory.CreateDirectory(Path.Combine(this.GetLogFilePath(), "log"));
             // The long time string has its colons and spaces removed. With an en-US culture
             // "10:30:15 PM" becomes "log_103015PM.txt". Two runs in the same second share the
             // file, and every writer appends.
-            this.SetLogFilePath((this.GetLogFilePath() + "log\\log_" + (System.DateTime.Now.ToLongTimeString().Replace(":", string.Empty).Replace(" ", string.Empty) + ".txt")));
+            this.SetLogFilePath(Path.Combine(this.GetLogFilePath(), "log\\log_" + (System.DateTime.Now.ToLongTimeString().Replace(":", string.Empty).Replace(" ", string.Empty) + ".txt")));
         }
 
         // NetworkChange.NetworkAvailabilityChanged is a static event, so it holds a reference to
@@ -139,10 +139,9 @@ public sealed partial class MigrationForm : Form {
     }
 
     private void CloseButton_Click(object sender, EventArgs e) {
-        // ThreadState is a flags value, and the worker spends much of its time blocked inside
-        // Invoke (WaitSleepJoin) or paused (Suspended). Either state fails this equality test, so
-        // Close only aborts and closes while the thread is exactly Running.
-        if (((this.migrationThread != null) && (this.migrationThread.ThreadState == System.Threading.ThreadState.Running))) {
+        // The worker is aborted whether it is running, blocked inside Invoke (WaitSleepJoin) or
+        // paused (Suspended); a worker that has already ended is left as it is.
+        if ((this.migrationThread != null)) {
             this.migrationThread.Abort();
             this.DialogResult = System.Windows.Forms.DialogResult.Abort;
             this.Close();

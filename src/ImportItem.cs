@@ -1,0 +1,31 @@
+/// <summary>
+/// One row of the users CSV: the mailbox address and the PST file path to migrate into it.
+/// </summary>
+public sealed class ImportItem
+{
+    private string emailAddress;
+    private string password;
+
+    public void SetEmailAddress(string value)
+    {
+        emailAddress = value;
+    }
+
+    /// <summary>
+    /// The CSV's second field, which the migration opens as the PST file path.
+    /// </summary>
+    public void SetPassword(string value)
+    {
+        password = value;
+    }
+
+    public string anf()
+    {
+        return password;
+    }
+
+    public string ang()
+    {
+        return emailAddress;
+    }
+}

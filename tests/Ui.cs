@@ -1,0 +1,136 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// Drives the program's windows as a user would: the program runs on its own UI thread, and the
+/// test finds each window in Application.OpenForms, fills its controls and clicks its buttons.
+/// Every test gets a fresh mailbox store folder for the stand-in server.
+/// </summary>
+public abstract class UiTest : IDisposable
+{
+    protected const string User = "dana@example.com";
+    protected readonly string Work = Path.Combine(Path.GetTempPath(), "pst-migration-tests", Guid.NewGuid().ToString("N"));
+    protected static readonly string SamplePst = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(UiTest).Assembly.Location), "..", "..", "..", "..", "stubs", "sample.pst"));
+    private Thread program;
+
+    protected UiTest()
+    {
+        Directory.CreateDirectory(Work);
+        Environment.SetEnvironmentVariable("PST_MIGRATION_MAILBOXES", Path.Combine(Work, "store"));
+    }
+
+    public void Dispose()
+    {
+        if (program != null && !program.Join(20000))
+        {
+            program.Abort();
+            throw new Exception("the program did not end");
+        }
+    }
+
+    protected string Mailbox(string address, params string[] folder)
+    {
+        return Path.Combine(new[] { Work, "store", address }.Concat(folder).ToArray());
+    }
+
+    protected static string[] Items(string folder)
+    {
+        return Directory.Exists(folder) ? Directory.GetFiles(folder).OrderBy(f => f).Select(File.ReadAllText).ToArray() : new string[0];
+    }
+
+    /// <summary>Starts Program.Main with these arguments.</summary>
+    protected void Start(params string[] args)
+    {
+        program = new Thread(() => typeof(ImportItem).Assembly.EntryPoint.Invoke(null, new object[] { args }));
+        program.SetApartmentState(ApartmentState.STA);
+        program.IsBackground = true;
+        program.Start();
+    }
+
+    protected static string Token(int id)
+    {
+        return StringLookup.avd(id);
+    }
+
+    protected static T Wait<T>(Func<T> find, string what, int seconds = 60) where T : class
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            T found = null;
+            try
+            {
+                found = find();
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            if (found != null)
+            {
+                return found;
+            }
+            Thread.Sleep(50);
+        }
+        throw new TimeoutException("waited in vain for " + what);
+    }
+
+    /// <summary>Waits for a shown window of that type.</summary>
+    protected static Form Window(string typeName, int seconds = 60)
+    {
+        return Wait(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible && f.IsHandleCreated), typeName, seconds);
+    }
+
+    protected static bool IsOpen(string typeName)
+    {
+        return Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == typeName);
+    }
+
+    protected static T Control<T>(Form form, string field)
+    {
+        return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+    }
+
+    protected static void Do(Form form, Action action)
+    {
+        form.Invoke(action);
+    }
+
+    /// <summary>Clicks without waiting, since a click may open a modal window.</summary>
+    protected static void Click(Form form, string button)
+    {
+        form.BeginInvoke(new MethodInvoker(Control<IButtonControl>(form, button).PerformClick));
+    }
+
+    /// <summary>Waits for a message box, answers it with OK and gives its text.</summary>
+    protected static string Message(int seconds = 60)
+    {
+        Form box = Window("MessageBoxForm", seconds);
+        string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+        box.Invoke(new MethodInvoker(() => box.DialogResult = DialogResult.OK));
+        Wait(() => box.Visible ? null : box, "the message box to close", 10);
+        return text;
+    }
+
+    /// <summary>Signs in to the stand-in server with the Office 365 sign-in dialog.</summary>
+    protected static void SignIn(string user = User)
+    {
+        Form signIn = Window("ExportOptionsDialog");
+        Do(signIn, () =>
+        {
+            Control<TextBox>(signIn, "textUser").Text = user;
+            Control<TextBox>(signIn, "textPassword").Text = "secret";
+        });
+        Click(signIn, "buttonSignIn");
+    }
+
+    /// <summary>Answers the licence dialog: trial, activate or cancel.</summary>
+    protected static void License(string button)
+    {
+        Click(Window("LicenseDialog"), button);
+    }
+}
