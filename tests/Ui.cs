@@ -92,7 +92,12 @@ public abstract class UiTest : IDisposable
 
     protected static T Control<T>(Form form, string field)
     {
-        return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        Type type = form.GetType();
+        while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null)
+        {
+            type = type.BaseType;
+        }
+        return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
     }
 
     protected static void Do(Form form, Action action)
@@ -100,10 +105,15 @@ public abstract class UiTest : IDisposable
         form.Invoke(action);
     }
 
-    /// <summary>Clicks without waiting, since a click may open a modal window.</summary>
+    /// <summary>
+    /// Clicks once the button can be clicked (a modal window disables the others while it is
+    /// open), without waiting, since a click may open a modal window.
+    /// </summary>
     protected static void Click(Form form, string button)
     {
-        form.BeginInvoke(new MethodInvoker(Control<IButtonControl>(form, button).PerformClick));
+        Button control = Control<Button>(form, button);
+        Wait(() => control.CanSelect ? control : null, button + " to be enabled");
+        form.BeginInvoke(new MethodInvoker(control.PerformClick));
     }
 
     /// <summary>Waits for a message box, answers it with OK and gives its text.</summary>
@@ -114,6 +124,60 @@ public abstract class UiTest : IDisposable
         box.Invoke(new MethodInvoker(() => box.DialogResult = DialogResult.OK));
         Wait(() => box.Visible ? null : box, "the message box to close", 10);
         return text;
+    }
+
+    /// <summary>Raises a control's Click, as for the browse pictures.</summary>
+    protected static void ClickControl(Form form, string field)
+    {
+        Control control = Control<Control>(form, field);
+        form.BeginInvoke(new MethodInvoker(() => typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty })));
+    }
+
+    /// <summary>Answers an open-file dialog: types the path into the file name box and opens it.</summary>
+    protected static void ChooseFile(string path)
+    {
+        Form dialog = Window("DialogForm");
+        Do(dialog, () =>
+        {
+            dialog.Controls.OfType<ComboBox>().First(c => !c.Text.Contains("*")).Text = path;
+            dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
+        });
+    }
+
+    /// <summary>Browses for a folder: the folder dialog opens at that folder and OK takes it.</summary>
+    protected static void ChooseFolder(Form form, string dialogField, string browseField, string path)
+    {
+        Do(form, () => Control<FolderBrowserDialog>(form, dialogField).SelectedPath = path);
+        ClickControl(form, browseField);
+        Form dialog = Window("DialogForm");
+        Do(dialog, () => dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick());
+    }
+
+    /// <summary>Writes a stand-in PST of many mail folders, so that a run lasts long enough to pause.</summary>
+    protected string BigPst(int folders)
+    {
+        string path = Path.Combine(Work, "big.pst");
+        using (StreamWriter writer = new StreamWriter(path))
+        {
+            writer.WriteLine("<pst><folder name=\"Personal Folders\" class=\"\">");
+            for (int f = 0; f < folders; f++)
+            {
+                writer.WriteLine("<folder name=\"Folder " + f + "\" class=\"IPF.Note\">");
+                for (int m = 0; m < 20; m++)
+                {
+                    writer.WriteLine("<message class=\"IPM.Note\" subject=\"Mail " + m + "\" date=\"2025-01-01T10:00:00\"><body>text</body></message>");
+                }
+                writer.WriteLine("</folder>");
+            }
+            writer.WriteLine("</folder></pst>");
+        }
+        return path;
+    }
+
+    protected int ItemCount(string address)
+    {
+        string mailbox = Mailbox(address);
+        return Directory.Exists(mailbox) ? Directory.GetFiles(mailbox, "*", SearchOption.AllDirectories).Length : 0;
     }
 
     /// <summary>Signs in to the stand-in server with the Office 365 sign-in dialog.</summary>
