@@ -28,7 +28,12 @@ public abstract class UiTest : IDisposable
     {
         if (program != null && !program.Join(20000))
         {
-            program.Abort();
+            // Closes what the failed test left open, so that the next test starts clean.
+            foreach (Form form in Forms())
+            {
+                form.BeginInvoke(new MethodInvoker(form.Close));
+            }
+            program.Join(5000);
             throw new Exception("the program did not end");
         }
     }
@@ -67,7 +72,7 @@ public abstract class UiTest : IDisposable
             {
                 found = find();
             }
-            catch (InvalidOperationException)
+            catch (Exception)
             {
             }
             if (found != null)
@@ -76,18 +81,33 @@ public abstract class UiTest : IDisposable
             }
             Thread.Sleep(50);
         }
-        throw new TimeoutException("waited in vain for " + what);
+        throw new TimeoutException("waited in vain for " + what + "; open: " + string.Join(", ", Forms().Select(f => f.GetType().Name + (f.Enabled ? "" : " (disabled)"))));
     }
 
     /// <summary>Waits for a shown window of that type.</summary>
     protected static Form Window(string typeName, int seconds = 60)
     {
-        return Wait(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible && f.IsHandleCreated), typeName, seconds);
+        return Wait(() => Forms().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible && f.IsHandleCreated), typeName, seconds);
     }
 
     protected static bool IsOpen(string typeName)
     {
-        return Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == typeName);
+        return Forms().Any(f => f.GetType().Name == typeName);
+    }
+
+    /// <summary>The open windows; Application.OpenForms may change while it is read from this thread.</summary>
+    private static Form[] Forms()
+    {
+        while (true)
+        {
+            try
+            {
+                return Application.OpenForms.Cast<Form>().Where(f => f != null).ToArray();
+            }
+            catch (Exception)
+            {
+            }
+        }
     }
 
     protected static T Control<T>(Form form, string field)
@@ -107,13 +127,29 @@ public abstract class UiTest : IDisposable
 
     /// <summary>
     /// Clicks once the button can be clicked (a modal window disables the others while it is
-    /// open), without waiting, since a click may open a modal window.
+    /// open), without waiting for the click to end, since it may open a modal window.
     /// </summary>
     protected static void Click(Form form, string button)
     {
         Button control = Control<Button>(form, button);
-        Wait(() => control.CanSelect ? control : null, button + " to be enabled");
-        form.BeginInvoke(new MethodInvoker(control.PerformClick));
+        int[] state = { 0 };
+        Wait(() =>
+        {
+            if (Volatile.Read(ref state[0]) == 0 && control.CanSelect)
+            {
+                state[0] = 1;
+                form.BeginInvoke(new MethodInvoker(() =>
+                {
+                    bool enabled = control.CanSelect;
+                    Volatile.Write(ref state[0], enabled ? 2 : 0);
+                    if (enabled)
+                    {
+                        control.PerformClick();
+                    }
+                }));
+            }
+            return Volatile.Read(ref state[0]) == 2 ? control : null;
+        }, button + " to be clicked");
     }
 
     /// <summary>Waits for a message box, answers it with OK and gives its text.</summary>
@@ -137,11 +173,22 @@ public abstract class UiTest : IDisposable
     protected static void ChooseFile(string path)
     {
         Form dialog = Window("DialogForm");
+        Settle();
         Do(dialog, () =>
         {
             dialog.Controls.OfType<ComboBox>().First(c => !c.Text.Contains("*")).Text = path;
             dialog.Controls.OfType<Button>().First(b => b.Text == "Open").PerformClick();
         });
+        Settle();
+    }
+
+    /// <summary>
+    /// Gives a file or folder dialog the time a user would: Mono's dialogs read the folders on
+    /// worker threads, and closing a dialog while they still run can crash the runtime.
+    /// </summary>
+    private static void Settle()
+    {
+        Thread.Sleep(500);
     }
 
     /// <summary>Browses for a folder: the folder dialog opens at that folder and OK takes it.</summary>
@@ -150,7 +197,9 @@ public abstract class UiTest : IDisposable
         Do(form, () => Control<FolderBrowserDialog>(form, dialogField).SelectedPath = path);
         ClickControl(form, browseField);
         Form dialog = Window("DialogForm");
+        Settle();
         Do(dialog, () => dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick());
+        Settle();
     }
 
     /// <summary>Writes a stand-in PST of many mail folders, so that a run lasts long enough to pause.</summary>
