@@ -176,7 +176,8 @@ public sealed class ExportProgressDialog : Form
     private void OnCancelClick(object sender, EventArgs e)
     {
         // Any started thread is aborted, whether it is running, waiting in Invoke
-        // (WaitSleepJoin) or paused (Suspended); a thread that has already ended is left as it is.
+        // (WaitSleepJoin) or paused (Suspended). Aborting a thread that has already ended does
+        // nothing, and the dialog closes either way.
         bool isStarted = this.exportThread != null;
         if (isStarted)
         {

@@ -140,7 +140,8 @@ public sealed partial class MigrationForm : Form {
 
     private void CloseButton_Click(object sender, EventArgs e) {
         // The worker is aborted whether it is running, blocked inside Invoke (WaitSleepJoin) or
-        // paused (Suspended); a worker that has already ended is left as it is.
+        // paused (Suspended). Aborting a worker that has already ended does nothing, and the
+        // dialog closes either way.
         if ((this.migrationThread != null)) {
             this.migrationThread.Abort();
             this.DialogResult = System.Windows.Forms.DialogResult.Abort;

@@ -224,13 +224,20 @@ public sealed class ExportTests : UiTest
         Assert.False(Directory.Exists(Mailbox(User)));
     }
 
+    /// <summary>Exports a PST of 40 folders and gives the progress dialog once items arrive.</summary>
+    private Form LongExport(out Form export)
+    {
+        export = OpenExport(BigPst(40));
+        Export(export);
+        Form progress = Window("ExportProgressDialog");
+        return Wait(() => ItemCount(User) > 0 ? progress : null, "the first items");
+    }
+
     [Fact]
     public void PauseStopsTheCopyingAndResumeFinishesIt()
     {
-        Form export = OpenExport(BigPst(40));
-        Export(export);
-        Form progress = Window("ExportProgressDialog");
-        Wait(() => ItemCount(User) > 0 ? progress : null, "the first items");
+        Form export;
+        Form progress = LongExport(out export);
         Click(progress, "pauseButton");
         Wait(() => Control<Button>(progress, "pauseButton").Text == Token(-1998043216) ? progress : null, "the pause");
         Thread.Sleep(300);
@@ -248,10 +255,8 @@ public sealed class ExportTests : UiTest
     [Fact]
     public void CancelStopsARunningExport()
     {
-        Form export = OpenExport(BigPst(40));
-        Export(export);
-        Form progress = Window("ExportProgressDialog");
-        Wait(() => ItemCount(User) > 0 ? progress : null, "the first items");
+        Form export;
+        Form progress = LongExport(out export);
         Click(progress, "cancelButton");
         Assert.Equal(Token(-1998036632), Finish(export));
         int stopped = ItemCount(User);

@@ -189,6 +189,8 @@ public sealed class MigrationTests : UiTest
     public void TheInputChecksStopTheMigrationWithTheirMessage()
     {
         Start();
+        Click(Window("ExportOptionsDialog"), "buttonSignIn");
+        Assert.Equal("Please enter the Office 365 user and password.", Message());
         SignIn();
         Form import = Window("MailImportForm");
         Click(import, "btnMigrate");
@@ -264,17 +266,24 @@ public sealed class MigrationTests : UiTest
         Assert.Contains(": Finished!", File.ReadAllText(log));
     }
 
+    /// <summary>Migrates a PST of 40 folders and pauses once items arrive.</summary>
+    private Form PausedMigration(string address, out Form import)
+    {
+        import = OpenImport(address + "," + BigPst(40));
+        SelectAll(import);
+        Migrate(import);
+        Form migration = Window("MigrationForm");
+        Wait(() => ItemCount(address) > 0 ? migration : null, "the first items");
+        Click(migration, "pauseButton");
+        return Wait(() => Control<Button>(migration, "pauseButton").Text == "Resume" ? migration : null, "the pause");
+    }
+
     [Fact]
     public void PauseStopsTheMigrationAndResumeFinishesIt()
     {
         string erin = Address("erin");
-        Form import = OpenImport(erin + "," + BigPst(40));
-        SelectAll(import);
-        Migrate(import);
-        Form migration = Window("MigrationForm");
-        Wait(() => ItemCount(erin) > 0 ? migration : null, "the first items");
-        Click(migration, "pauseButton");
-        Wait(() => Control<Button>(migration, "pauseButton").Text == "Resume" ? migration : null, "the pause");
+        Form import;
+        Form migration = PausedMigration(erin, out import);
         Thread.Sleep(300);
         int paused = ItemCount(erin);
         Thread.Sleep(700);
@@ -290,13 +299,8 @@ public sealed class MigrationTests : UiTest
     public void CloseStopsAPausedMigration()
     {
         string erin = Address("erin");
-        Form import = OpenImport(erin + "," + BigPst(40));
-        SelectAll(import);
-        Migrate(import);
-        Form migration = Window("MigrationForm");
-        Wait(() => ItemCount(erin) > 0 ? migration : null, "the first items");
-        Click(migration, "pauseButton");
-        Wait(() => Control<Button>(migration, "pauseButton").Text == "Resume" ? migration : null, "the pause");
+        Form import;
+        Form migration = PausedMigration(erin, out import);
         Click(migration, "closeButton");
         // The aborted run also reports, from its catch, that it can't connect to the mailbox.
         string[] messages = { Message(), Message() };
