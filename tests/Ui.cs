@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Xunit;
 
 /// <summary>
 /// Drives the program's windows as a user would: the program runs on its own UI thread, and the
@@ -85,9 +84,9 @@ public abstract class UiTest : IDisposable
     }
 
     /// <summary>Waits for a shown window of that type.</summary>
-    protected static Form Window(string typeName, int seconds = 60)
+    protected static Form Window(string typeName)
     {
-        return Wait(() => Forms().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible && f.IsHandleCreated), typeName, seconds);
+        return Wait(() => Forms().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible && f.IsHandleCreated), typeName);
     }
 
     protected static bool IsOpen(string typeName)
@@ -112,12 +111,12 @@ public abstract class UiTest : IDisposable
 
     protected static T Control<T>(Form form, string field)
     {
-        Type type = form.GetType();
-        while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance) == null)
+        FieldInfo found = null;
+        for (Type type = form.GetType(); found == null; type = type.BaseType)
         {
-            type = type.BaseType;
+            found = type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
         }
-        return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        return (T)found.GetValue(form);
     }
 
     protected static void Do(Form form, Action action)
@@ -153,9 +152,9 @@ public abstract class UiTest : IDisposable
     }
 
     /// <summary>Waits for a message box, answers it with OK and gives its text.</summary>
-    protected static string Message(int seconds = 60)
+    protected static string Message()
     {
-        Form box = Window("MessageBoxForm", seconds);
+        Form box = Window("MessageBoxForm");
         string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
         box.Invoke(new MethodInvoker(() => box.DialogResult = DialogResult.OK));
         Wait(() => box.Visible ? null : box, "the message box to close", 10);
@@ -230,12 +229,12 @@ public abstract class UiTest : IDisposable
     }
 
     /// <summary>Signs in to the stand-in server with the Office 365 sign-in dialog.</summary>
-    protected static void SignIn(string user = User)
+    protected static void SignIn()
     {
         Form signIn = Window("ExportOptionsDialog");
         Do(signIn, () =>
         {
-            Control<TextBox>(signIn, "textUser").Text = user;
+            Control<TextBox>(signIn, "textUser").Text = User;
             Control<TextBox>(signIn, "textPassword").Text = "secret";
         });
         Click(signIn, "buttonSignIn");
