@@ -93,6 +93,7 @@ public sealed class ExportProgressDialog : Form
         this.filterEndDate = endDate;
         this.enableLogging = logging;
         this.SetLogFilePath(logFolder);
+        this.outputDirectory = logFolder;
         this.exportToArchive = toArchive;
         // From here on, '/' in a folder name passed to the client is read as a path separator. The
         // generated folder names at 345 and 357 replace '/' for this reason.
@@ -133,9 +134,13 @@ public sealed class ExportProgressDialog : Form
         if (isAvailable)
         {
             // The caption is updated before the thread is resumed, so the pause button's text
-            // matches the thread state. OnPauseClick decides what to do from that text.
+            // matches the thread state. OnPauseClick decides what to do from that text. A thread
+            // the user has already resumed is left running.
             this.Invoke(new MethodInvoker(this.ShowPauseCaption));
-            this.exportThread.Resume();
+            if ((this.exportThread.ThreadState & ThreadState.Suspended) != 0)
+            {
+                this.exportThread.Resume();
+            }
             bool logEnabled = this.enableLogging;
             if (logEnabled)
             {
@@ -151,7 +156,11 @@ public sealed class ExportProgressDialog : Form
         // The resume caption is shown so that a later click on the pause button resumes the thread
         // instead of suspending it a second time.
         this.Invoke(new MethodInvoker(this.ShowResumeCaption));
-        this.exportThread.Suspend();
+        // A thread that has already ended can't be suspended.
+        if (this.exportThread.IsAlive)
+        {
+            this.exportThread.Suspend();
+        }
         bool logDisconnect = this.enableLogging;
         if (logDisconnect)
         {
@@ -183,7 +192,12 @@ public sealed class ExportProgressDialog : Form
         {
             // Abort raises ThreadAbortException in the export thread. The catch (Exception) blocks
             // there catch it, but the runtime rethrows it at the end of each catch, so the thread
-            // still ends. The finally at 238 still runs and closes a PST being written.
+            // still ends. The finally at 238 still runs and closes a PST being written. A paused
+            // thread is resumed first, because a suspended thread can't be aborted.
+            if ((this.exportThread.ThreadState & ThreadState.Suspended) != 0)
+            {
+                this.exportThread.Resume();
+            }
             this.exportThread.Abort();
             bool logEnabled = this.enableLogging;
             if (logEnabled)
@@ -208,13 +222,22 @@ public sealed class ExportProgressDialog : Form
                 writer.WriteLine(DateTime.Now + StringLookup.avd(-1998044098));
             }
         }
-        // Only this branch closes the dialog here. ExportFolders closes it itself at 472. The
-        // end-of-run log line at 200 is written after the form has closed.
+        // ExportFolders closes the dialog itself when it finishes; a run that ends early on an
+        // error is closed here without the OK result. The end-of-run log line at 200 is written
+        // after the form has closed.
         bool checkedExport = this.exportTarget == StringLookup.avd(-1998045058);
         if (checkedExport)
         {
             this.ExportCheckedFolders();
-            this.Invoke(new MethodInvoker(this.CompleteExport));
+            // A shown archive error form means the export failed, so it is not reported as done.
+            if (this.archiveErrorForm.DialogResult == DialogResult.None)
+            {
+                this.Invoke(new MethodInvoker(this.CompleteExport));
+            }
+            else
+            {
+                this.Invoke(new MethodInvoker(this.Close));
+            }
         }
         else
         {
@@ -222,6 +245,10 @@ public sealed class ExportProgressDialog : Form
             if (folderExport)
             {
                 this.ExportFolders();
+                if (this.DialogResult == DialogResult.None)
+                {
+                    this.Invoke(new MethodInvoker(this.Close));
+                }
             }
         }
         bool logEnd = this.enableLogging;
@@ -435,6 +462,8 @@ public sealed class ExportProgressDialog : Form
                         }
                         catch (Exception)
                         {
+                            // The failed run skips CloseWithSuccess, so it is not reported as done.
+                            return;
                         }
                     }
                     else
@@ -455,6 +484,7 @@ public sealed class ExportProgressDialog : Form
                         }
                         catch (Exception)
                         {
+                            return;
                         }
                     }
                 }
@@ -483,8 +513,8 @@ public sealed class ExportProgressDialog : Form
                             else
                             {
                                 this.archiveErrorForm.ShowDialog();
-                                // These returns skip CloseWithSuccess at 472, so the dialog stays
-                                // open after the error form is closed.
+                                // These returns skip CloseWithSuccess at 472, so RunExport closes
+                                // the dialog without the OK result.
                                 return;
                             }
                         }
@@ -729,12 +759,10 @@ public sealed class ExportProgressDialog : Form
                                         }
                                         catch (Exception)
                                         {
-                                            // When AddSubFolder throws, the folder is looked up in
-                                            // the target file by the same name and entry-id pair.
-                                            // The destination becomes whatever currentPstFolder
-                                            // holds afterwards.
-                                            this.FindSourceFolder(targetPst.RootFolder);
-                                            destination = this.currentPstFolder;
+                                            // When AddSubFolder throws, for example because the
+                                            // folder already exists, it is looked up by name under
+                                            // the same parent in the target file.
+                                            destination = parentFolder.GetSubFolder(this.currentFolderName);
                                         }
                                     }
                                 }
@@ -742,9 +770,8 @@ public sealed class ExportProgressDialog : Form
                         }
                     }
                 }
-                // This search has to run after the destination is chosen, because the fallback at
-                // 654 searches the target file and overwrites currentPstFolder. Running it here
-                // points currentPstFolder back at the source folder before enumeration.
+                // The source folder is looked up once the destination is chosen, and messages are
+                // read from it.
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializePstCopyProgress));
                 foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
@@ -889,6 +916,7 @@ public sealed class ExportProgressDialog : Form
                             MapiCalendar calendarCopy = (MapiCalendar)message.ToMapiMessageItem();
                             MemoryStream calendarStream = new MemoryStream();
                             calendarCopy.Save(calendarStream, AppointmentSaveFormat.Msg);
+                            calendarStream.Position = 0;
                             mailMessage = MailMessage.Load(calendarStream);
                         }
                         else
@@ -899,6 +927,7 @@ public sealed class ExportProgressDialog : Form
                                 MapiContact contact = (MapiContact)message.ToMapiMessageItem();
                                 MemoryStream contactStream = new MemoryStream();
                                 contact.Save(contactStream, ContactSaveFormat.Msg);
+                                contactStream.Position = 0;
                                 mailMessage = MailMessage.Load(contactStream);
                             }
                             else
@@ -909,6 +938,7 @@ public sealed class ExportProgressDialog : Form
                                     MapiJournal journal = (MapiJournal)message.ToMapiMessageItem();
                                     MemoryStream journalStream = new MemoryStream();
                                     journal.Save(journalStream);
+                                    journalStream.Position = 0;
                                     mailMessage = MailMessage.Load(journalStream);
                                 }
                                 else
@@ -919,6 +949,7 @@ public sealed class ExportProgressDialog : Form
                                         MapiNote note = (MapiNote)message.ToMapiMessageItem();
                                         MemoryStream noteStream = new MemoryStream();
                                         note.Save(noteStream, NoteSaveFormat.Msg);
+                                        noteStream.Position = 0;
                                         mailMessage = MailMessage.Load(noteStream);
                                     }
                                     else
@@ -1324,6 +1355,7 @@ public sealed class ExportProgressDialog : Form
                             MapiCalendar calendarCopy = (MapiCalendar)message.ToMapiMessageItem();
                             MemoryStream calendarStream = new MemoryStream();
                             calendarCopy.Save(calendarStream, AppointmentSaveFormat.Msg);
+                            calendarStream.Position = 0;
                             mailMessage = MailMessage.Load(calendarStream);
                         }
                         else
@@ -1334,6 +1366,7 @@ public sealed class ExportProgressDialog : Form
                                 MapiContact contact = (MapiContact)message.ToMapiMessageItem();
                                 MemoryStream contactStream = new MemoryStream();
                                 contact.Save(contactStream, ContactSaveFormat.Msg);
+                                contactStream.Position = 0;
                                 mailMessage = MailMessage.Load(contactStream);
                             }
                             else
@@ -1344,6 +1377,7 @@ public sealed class ExportProgressDialog : Form
                                     MapiJournal journal = (MapiJournal)message.ToMapiMessageItem();
                                     MemoryStream journalStream = new MemoryStream();
                                     journal.Save(journalStream);
+                                    journalStream.Position = 0;
                                     mailMessage = MailMessage.Load(journalStream);
                                 }
                                 else
@@ -1354,6 +1388,7 @@ public sealed class ExportProgressDialog : Form
                                         MapiNote note = (MapiNote)message.ToMapiMessageItem();
                                         MemoryStream noteStream = new MemoryStream();
                                         note.Save(noteStream, NoteSaveFormat.Msg);
+                                        noteStream.Position = 0;
                                         mailMessage = MailMessage.Load(noteStream);
                                     }
                                     else
@@ -1935,7 +1970,7 @@ public sealed class ExportProgressDialog : Form
                         ConvertAsTnef = true
                     });
                     // When no subfolder matched, calendarSubfolder has no Uri, the append throws,
-                    // and the failure is dropped without a log entry.
+                    // and the failure is logged.
                     client.AppendMessage(calendarSubfolder.Uri, mailMessage);
                     this.Invoke(new MethodInvoker(delegate()
                     {
@@ -1946,8 +1981,25 @@ public sealed class ExportProgressDialog : Form
                         }
                     }));
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
+                    bool logEnabled = this.enableLogging;
+                    if (logEnabled)
+                    {
+                        using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
+                        {
+                            writer.WriteLine(string.Concat(new object[]
+                            {
+                                DateTime.Now,
+                                StringLookup.avd(-1998043195),
+                                message.Subject,
+                                StringLookup.avd(-1998043435),
+                                count,
+                                StringLookup.avd(-1998043444),
+                                exception.Message
+                            }));
+                        }
+                    }
                 }
                 count++;
             }

@@ -198,11 +198,11 @@ public sealed partial class MailImportForm : Form
             }
 
         }
-        catch (Exception)
+        catch (Exception exception)
         {
-            // Any exception while building or showing the migration dialog ends here, with the
-            // same message text as the empty-CSV check.
-            MessageBox.Show(StringLookup.Get(-1998036899), StringLookup.Get(-1998036685),
+            // Any exception while building or showing the migration dialog ends here, with its
+            // own message.
+            MessageBox.Show(exception.Message, StringLookup.Get(-1998036685),
                 MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         }
     }

@@ -103,9 +103,11 @@ public sealed partial class MigrationForm : Form {
     private void NetworkChange_NetworkAvailabilityChanged(object sender, NetworkAvailabilityEventArgs e) {
         if ((e.IsAvailable)) {
             this.Invoke(new MethodInvoker(this.SetPauseButtonText));
-            // Resume expects the worker to be suspended. The button text is set back to "Pause"
-            // first, so PauseButton_Click stays in step with the real thread state.
-            this.migrationThread.Resume();
+            // The button text is set back to "Pause" first, so PauseButton_Click stays in step
+            // with the real thread state. A worker the user has already resumed is left running.
+            if (((this.migrationThread.ThreadState & ThreadState.Suspended) != 0)) {
+                this.migrationThread.Resume();
+            }
             if ((this.enableLog)) {
                 using (StreamWriter w = new StreamWriter(this.GetLogFilePath(), true)) {
                     w.WriteLine((System.DateTime.Now + ": Online"));
@@ -118,8 +120,10 @@ public sealed partial class MigrationForm : Form {
         this.Invoke(new MethodInvoker(this.SetResumeButtonText));
         // Suspend runs before the message box, so no further uploads start while the dialog waits
         // for the user. The user resumes with the button, or this handler resumes when the network
-        // comes back.
-        this.migrationThread.Suspend();
+        // comes back. A worker that has already ended can't be suspended.
+        if ((this.migrationThread.IsAlive)) {
+            this.migrationThread.Suspend();
+        }
         if ((this.enableLog)) {
             using (StreamWriter w = new StreamWriter(this.GetLogFilePath(), true)) {
                 w.WriteLine((System.DateTime.Now + ": Offline"));
@@ -140,9 +144,14 @@ public sealed partial class MigrationForm : Form {
 
     private void CloseButton_Click(object sender, EventArgs e) {
         // The worker is aborted whether it is running, blocked inside Invoke (WaitSleepJoin) or
-        // paused (Suspended). Aborting a worker that has already ended does nothing, and the
-        // dialog closes either way.
+        // paused (Suspended). A paused worker is resumed first, because a suspended thread can't
+        // be aborted. Aborting a worker that has already ended does nothing, and the dialog
+        // closes either way.
         if ((this.migrationThread != null)) {
+            if (((this.migrationThread.ThreadState & ThreadState.Suspended) != 0)) {
+                this.migrationThread.Resume();
+            }
+
             this.migrationThread.Abort();
             this.DialogResult = System.Windows.Forms.DialogResult.Abort;
             this.Close();
@@ -208,7 +217,7 @@ public sealed partial class MigrationForm : Form {
                         ExchangeMailboxInfo mailboxInfo = this.GetExchangeClient().GetMailboxInfo(job.Item.ang());
                         // anf() is used as the PST file path, opened read-only with FileShare.Read
                         // so other readers of the file are not blocked.
-                        FileStream s = new FileStream(job.Item.anf(), FileMode.Open, FileAccess.Read, FileShare.Read);
+                        using (FileStream s = new FileStream(job.Item.anf(), FileMode.Open, FileAccess.Read, FileShare.Read))
                         using (PersonalStorage storage = PersonalStorage.FromStream(s)) {
                             // Branch order matters. The calendar and contacts flags are tested
                             // before migrateToMailbox, so setting either one skips the whole-store
@@ -238,6 +247,8 @@ public sealed partial class MigrationForm : Form {
                                         foreach (FolderInfo folder in storage.RootFolder.EnumerateFolders()) {
                                             this.MigrateFolder(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()), folder);
                                         }
+
+                                        migrated++;
                                     }
 
                                     catch (Exception) {
@@ -268,15 +279,15 @@ public sealed partial class MigrationForm : Form {
                                         foreach (FolderInfo folder in storage.RootFolder.EnumerateFolders()) {
                                             this.MigrateFolderToTarget(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()), folder, backupFolder);
                                         }
+
+                                        migrated++;
                                     }
 
                                     catch (Exception) {
                                     }
                                 }
-
-                                // Failures inside either sub-branch are swallowed above, so the
-                                // file is counted here even if no item was uploaded.
-                                migrated++;
+                                // Each sub-branch counts the file only when its try block
+                                // ends without a failure.
                             }
 
                             else if ((this.targetFolderName == string.Empty)) {
@@ -681,12 +692,15 @@ public sealed partial class MigrationForm : Form {
             this.Invoke(new MethodInvoker(context.UpdateHeader));
             MailMessage mail;
             try {
-                if ((!this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName))) {
-                    info = this.GetExchangeClient().CreateFolder(newfolder.Uri, context.Folder.DisplayName);
-                }
+                // A folder found or created above, well-known ones included, is kept.
+                if (((info == null) || (info.Uri == null))) {
+                    if ((!this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName))) {
+                        info = this.GetExchangeClient().CreateFolder(newfolder.Uri, context.Folder.DisplayName);
+                    }
 
-                else {
-                    this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName, out info);
+                    else {
+                        this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName, out info);
+                    }
                 }
             }
 
@@ -786,6 +800,7 @@ public sealed partial class MigrationForm : Form {
                         calendar = (MapiCalendar)messageContext.Message.ToMapiMessageItem();
                         MemoryStream calendarStream = new MemoryStream();
                         calendar.Save(calendarStream, AppointmentSaveFormat.Msg);
+                        calendarStream.Position = 0;
                         mail = MailMessage.Load(calendarStream);
                     }
 
@@ -793,6 +808,7 @@ public sealed partial class MigrationForm : Form {
                         MapiContact contact = (MapiContact)messageContext.Message.ToMapiMessageItem();
                         MemoryStream contactStream = new MemoryStream();
                         contact.Save(contactStream, ContactSaveFormat.Mht);
+                        contactStream.Position = 0;
                         mail = MailMessage.Load(contactStream);
                     }
 
@@ -800,6 +816,7 @@ public sealed partial class MigrationForm : Form {
                         MapiJournal journal = (MapiJournal)messageContext.Message.ToMapiMessageItem();
                         MemoryStream journalStream = new MemoryStream();
                         journal.Save(journalStream);
+                        journalStream.Position = 0;
                         mail = MailMessage.Load(journalStream);
                     }
 
@@ -807,6 +824,7 @@ public sealed partial class MigrationForm : Form {
                         MapiNote note = (MapiNote)messageContext.Message.ToMapiMessageItem();
                         MemoryStream noteStream = new MemoryStream();
                         note.Save(noteStream, NoteSaveFormat.Msg);
+                        noteStream.Position = 0;
                         mail = MailMessage.Load(noteStream);
                     }
 
@@ -814,6 +832,7 @@ public sealed partial class MigrationForm : Form {
                         MapiTask task = (MapiTask)messageContext.Message.ToMapiMessageItem();
                         MemoryStream taskStream = new MemoryStream();
                         task.Save(taskStream, TaskSaveFormat.Msg);
+                        taskStream.Position = 0;
                         mail = MailMessage.Load(taskStream);
                     }
 
@@ -826,14 +845,14 @@ public sealed partial class MigrationForm : Form {
                     if (((messageContext.FolderContext.Folder.ContainerClass == "IPF.Appointment") && this.calendarToMailbox)) {
                         if ((this.useDateFilter)) {
                             if (((calendar.EndDate.Date >= this.fromDate.Date) && (calendar.EndDate.Date <= this.toDate.Date))) {
-                                // The destination is the calendar from the client's own
-                                // MailboxInfo, not the mailboxInfo argument.
-                                this.GetExchangeClient().AppendMessage(this.GetExchangeClient().MailboxInfo.CalendarUri, messageContext.Message.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
+                                // The destination is the calendar of the mailbox being
+                                // migrated.
+                                this.GetExchangeClient().AppendMessage(mailboxInfo.CalendarUri, messageContext.Message.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
                             }
                         }
 
                         else {
-                            this.GetExchangeClient().AppendMessage(this.GetExchangeClient().MailboxInfo.CalendarUri, messageContext.Message.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
+                            this.GetExchangeClient().AppendMessage(mailboxInfo.CalendarUri, messageContext.Message.ToMailMessage(new MailConversionOptions() { ConvertAsTnef = true }));
                         }
                     }
 
@@ -924,6 +943,7 @@ public sealed partial class MigrationForm : Form {
                     else {
                         MemoryStream stream = new MemoryStream();
                         contact.Save(stream, ContactSaveFormat.Mht);
+                        stream.Position = 0;
                         MailMessage mail = MailMessage.Load(stream);
                         this.GetExchangeClient().AppendMessage(folder2.Uri, mail);
                     }
@@ -993,6 +1013,7 @@ public sealed partial class MigrationForm : Form {
                     // it.
                     MemoryStream icsfile = new MemoryStream();
                     calendar.Save(icsfile, AppointmentSaveFormat.Msg);
+                    icsfile.Position = 0;
                     // Appointments are filtered by the day part of EndDate, inclusive at both
                     // ends, before the destination is chosen.
                     if ((this.useDateFilter)) {
@@ -1046,6 +1067,11 @@ public sealed partial class MigrationForm : Form {
     }
 
     private void PauseButton_Click(object sender, EventArgs e) {
+        // A worker that has already ended can't be paused or resumed.
+        if ((!this.migrationThread.IsAlive)) {
+            return;
+        }
+
         // The button text is the only pause-state flag. "Pause" means the worker is running and
         // "Resume" means it is suspended, and the network handler writes the same two texts.
         if ((this.pauseButton.Text == "Pause")) {

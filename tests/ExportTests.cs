@@ -147,7 +147,10 @@ public sealed class ExportTests : UiTest
         Do(export, () => Control<RadioButton>(export, "radioAlternate").Checked = true);
         Export(export);
         Click(Window("ErrorForm"), "buttonOk");
-        Click(Window("ExportProgressDialog"), "cancelButton");
+        Assert.Equal(Token(-1998036632), Message());
+        SelectFolders(export, new[] { "Sent Items" });
+        Export(export);
+        Click(Window("ErrorForm"), "buttonOk");
         Assert.Equal(Token(-1998036632), Finish(export));
         Assert.Equal(0, ItemCount(User));
     }
@@ -176,7 +179,7 @@ public sealed class ExportTests : UiTest
     {
         string chosen = Path.Combine(Work, "logs");
         Directory.CreateDirectory(chosen);
-        Form export = OpenExport(log: true);
+        Form export = OpenExport(Pst(Token(-1998030474)), true);
         ChooseFolder(export, "folderBrowserDialog", "pictureBrowse", chosen);
         Wait(() => Control<TextBox>(export, "textOutputFolder").Text == chosen ? chosen : null, "the chosen folder");
         Export(export);
@@ -185,12 +188,15 @@ public sealed class ExportTests : UiTest
         string log = Wait(() => Directory.GetFiles(Work).FirstOrDefault(f => f.StartsWith(chosen + Token(-1998044302))), "the log file");
         Wait(() => File.ReadAllText(log).Contains(Token(-1998043682)) ? log : null, "the end of the log");
         Assert.Contains(Token(-1998044098), File.ReadAllText(log));
+        Assert.Contains(Token(-1998043195) + "Mail 0", File.ReadAllText(log));
     }
 
     [Fact]
     public void TheInputChecksStopTheExportWithTheirMessage()
     {
         Form export = OpenExport();
+        Click(export, "buttonExport");
+        License("buttonCancel");
         Do(export, () => Control<RadioButton>(export, "radioSelectedFolders").Checked = true);
         Click(export, "buttonExport");
         Assert.Equal(Token(-1998044967), Message());

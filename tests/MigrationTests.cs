@@ -84,12 +84,14 @@ public sealed class MigrationTests : UiTest
     [Fact]
     public void EachCheckedUserGetsThePstInItsStandardFolders()
     {
-        string erin = Address("erin");
-        Form import = OpenImport(erin + "," + SamplePst);
+        string erin = Address("erin"), finn = Address("finn");
+        Form import = OpenImport(erin + "," + SamplePst, finn + "," + Pst("Sent"));
         SelectAll(import);
         Migrate(import);
-        Assert.Equal("1" + Token(-1998036570), Message());
+        Assert.Equal("2" + Token(-1998036570), Message());
         Click(import, "btnExit");
+        Assert.Equal(20, Items(Mailbox(finn, "Sent Items")).Length);
+        Assert.False(Directory.Exists(Mailbox(finn, "Sent")));
         Assert.Equal(4, Items(Mailbox(erin, "Inbox")).Length);
         Assert.Equal(2, Items(Mailbox(erin, "Inbox", "Projects")).Length);
         Assert.Equal(3, Items(Mailbox(erin, "Sent Items")).Length);
@@ -127,12 +129,22 @@ public sealed class MigrationTests : UiTest
         Do(import, () => Control<TextBox>(import, "txtPrefix").Text = "Archive");
         Migrate(import);
         Assert.Equal("1" + Token(-1998036570), Message());
-        Click(import, "btnExit");
         string backup = BackupFolder(SamplePst);
         Assert.Equal(4, Items(Mailbox(erin, "Archive", backup, "Inbox")).Length);
         Assert.Equal(2, Items(Mailbox(erin, "Archive", backup, "Inbox", "Projects")).Length);
         Assert.Equal(20, Items(Mailbox(erin, "Archive", backup, "Newsletters")).Length);
         Assert.Contains(Items(Mailbox(erin, "Archive", backup, "Calendar")), i => i.Contains("Class: IPM.Appointment"));
+        Assert.Empty(Items(Mailbox(erin, "Calendar")));
+        Do(import, () => Control<RadioButton>(import, "chkPSTFile").Checked = true);
+        Check(import, "deletesourceitem");
+        Check(import, "deletesourceitem", false);
+        Check(import, "fromscrath");
+        Do(import, () => Control<RadioButton>(import, "rdoMailbox").Checked = true);
+        Migrate(import);
+        Assert.Equal("1" + Token(-1998036570), Message());
+        Click(import, "btnExit");
+        Assert.Equal(2, Items(Mailbox(erin, "Calendar")).Length);
+        Assert.Empty(Items(Mailbox(User, "Calendar")));
         Assert.Empty(Items(Mailbox(erin, "Inbox")));
     }
 
@@ -163,7 +175,14 @@ public sealed class MigrationTests : UiTest
         Check(import, "deletesourceitem");
         Migrate(import);
         Assert.Equal("1" + Token(-1998036570), Message());
+        Do(import, () => Control<RadioButton>(import, "chkPSTFile").Checked = true);
+        Check(import, "selectchangeditem");
+        Do(import, () => Control<TextBox>(import, "txtPrefix").Text = "Archive");
+        Migrate(import);
+        Assert.Equal("1" + Token(-1998036570), Message());
         Click(import, "btnExit");
+        Assert.Equal(2, Items(Mailbox(erin, "Archive", "Calendar")).Length);
+        Assert.Equal(2, Items(Mailbox(erin, "Archive", "Contacts")).Length);
         Assert.Equal(3, Items(Mailbox(erin, "Calendar")).Length);
         Assert.Equal(4, Items(Mailbox(erin, "Contacts")).Length);
         Assert.Empty(Items(Mailbox(erin, "Inbox")));
@@ -179,6 +198,8 @@ public sealed class MigrationTests : UiTest
         Migrate(import);
         Form migration = Window("MigrationForm");
         Wait(() => Directory.Exists(Mailbox(User, BackupFolder(SamplePst))) ? migration : null, "the backup folder");
+        Wait(() => Control<Thread>(migration, "migrationThread").IsAlive ? null : migration, "the end of the run");
+        Click(migration, "pauseButton");
         Click(migration, "closeButton");
         Assert.Equal(Token(-1998036632), Message());
         Click(import, "btnExit");

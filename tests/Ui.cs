@@ -204,13 +204,19 @@ public abstract class UiTest : IDisposable
     /// <summary>Writes a stand-in PST of many mail folders, so that a run lasts long enough to pause.</summary>
     protected string BigPst(int folders)
     {
+        return Pst(Enumerable.Range(0, folders).Select(f => "Folder " + f).ToArray());
+    }
+
+    /// <summary>Writes a stand-in PST with these mail folders of 20 mails each.</summary>
+    protected string Pst(params string[] folders)
+    {
         string path = Path.Combine(Work, "big.pst");
         using (StreamWriter writer = new StreamWriter(path))
         {
             writer.WriteLine("<pst><folder name=\"Personal Folders\" class=\"\">");
-            for (int f = 0; f < folders; f++)
+            foreach (string folder in folders)
             {
-                writer.WriteLine("<folder name=\"Folder " + f + "\" class=\"IPF.Note\">");
+                writer.WriteLine("<folder name=\"" + folder + "\" class=\"IPF.Note\">");
                 for (int m = 0; m < 20; m++)
                 {
                     writer.WriteLine("<message class=\"IPM.Note\" subject=\"Mail " + m + "\" date=\"2025-01-01T10:00:00\"><body>text</body></message>");

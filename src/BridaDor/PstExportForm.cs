@@ -99,7 +99,7 @@ namespace BridaDor
         /// <summary>
         /// Sets hasCheckedFolders to true if any node at or below this one has at least one checked
         /// child. A checked node with no checked children does not count by itself. The flag is
-        /// never set back to false here, so once true it stays true for the life of the dialog.
+        /// never set back to false here; buttonExport_Click clears it before each pass.
         /// </summary>
         void MarkCheckedFolders(TreeNode node)
         {
@@ -167,7 +167,8 @@ namespace BridaDor
         void buttonExport_Click(object sender, EventArgs e)
         {
             // The flag must be computed before the checks below, because the last check relies on
-            // it.
+            // it. It is cleared first, so a selection from an earlier click does not count.
+            hasCheckedFolders = false;
             MarkCheckedFolders(treeViewFolders.Nodes[0]);
 
             // Only the first failing check shows a message; export starts only when every check
@@ -254,7 +255,7 @@ namespace BridaDor
                 else if (radioSelectedFolders.Checked)
                 {
                     // The check is repeated here, but the flag can only become true, so it cannot
-                    // undo the result of the earlier pass.
+                    // undo the result of the pass in buttonExport_Click.
                     MarkCheckedFolders(treeViewFolders.Nodes[0]);
 
                     if (hasCheckedFolders)
@@ -275,7 +276,14 @@ namespace BridaDor
                         MessageBox.Show(StringLookup.avd(-1998045073), StringLookup.avd(-1998033299), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     }
                 }
+
+                // A modal dialog is not disposed when it closes, so it is released here.
+                if (progressDialog != null)
+                {
+                    progressDialog.Dispose();
+                }
             }
+            optionsDialog.Dispose();
         }
 
         void checkSaveOutput_CheckedChanged(object sender, EventArgs e)

@@ -16,11 +16,11 @@ namespace Aspose.Email.Mail
         public DateTime Date { get; set; }
         public string Body { get; set; }
 
-        // Reads the text form from the start of the stream; the stream is left open.
+        // Reads the text form from the stream's current position; the stream is left open.
         public static MailMessage Load(Stream stream)
         {
             if (stream == null) throw new ArgumentNullException("stream");
-            if (stream.CanSeek) stream.Position = 0;
+            if (stream.CanSeek && stream.Position >= stream.Length) throw new InvalidDataException("No message at the stream's position.");
             var all = new List<KeyValuePair<string, string>>();
             var m = new MailMessage { Body = ItemText.Read(stream, all) };
             foreach (var h in all)
