@@ -200,6 +200,9 @@ public sealed class MigrationTests : UiTest
         Wait(() => Directory.Exists(Mailbox(User, BackupFolder(SamplePst))) ? migration : null, "the backup folder");
         Wait(() => Control<Thread>(migration, "migrationThread").IsAlive ? null : migration, "the end of the run");
         Click(migration, "pauseButton");
+        string pause = null;
+        Do(migration, () => pause = Control<Button>(migration, "pauseButton").Text);
+        Assert.Equal("Pause", pause);
         Click(migration, "closeButton");
         Assert.Equal(Token(-1998036632), Message());
         Click(import, "btnExit");
