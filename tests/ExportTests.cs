@@ -130,14 +130,18 @@ public sealed class ExportTests : UiTest
     [Fact]
     public void CheckedFoldersGoIntoANamedFolder()
     {
-        Form export = OpenExport();
-        SelectFolders(export, new[] { "Inbox", "Projects" }, new[] { "Sent Items" });
+        // The calendar gets the folder class that the export reads from StringLookup.
+        string pst = Path.Combine(Work, "calendar.pst");
+        File.WriteAllText(pst, File.ReadAllText(SamplePst).Replace("\"IPF.Appointment\"", "\"" + Token(-1998043397) + "\""));
+        Form export = OpenExport(pst);
+        SelectFolders(export, new[] { "Inbox", "Projects" }, new[] { "Sent Items" }, new[] { "Calendar" });
         Name(export, "Backup");
         Export(export);
         Assert.Equal(Token(-1998044994), Finish(export));
         Assert.Equal(2, Items(Mailbox(User, "Backup", "Projects")).Length);
         Assert.Equal(3, Items(Mailbox(User, "Backup", "Sent Items")).Length);
-        Assert.Equal(new[] { "Projects", "Sent Items" }, Directory.GetDirectories(Mailbox(User, "Backup")).Select(Path.GetFileName).OrderBy(n => n));
+        Assert.Contains(Items(Mailbox(User, "Backup", "Calendar")), i => i.Contains("Subject: Team offsite") && i.Contains("Class: IPM.Appointment"));
+        Assert.Equal(new[] { "Calendar", "Projects", "Sent Items" }, Directory.GetDirectories(Mailbox(User, "Backup")).Select(Path.GetFileName).OrderBy(n => n));
     }
 
     [Fact]
@@ -251,7 +255,8 @@ public sealed class ExportTests : UiTest
         Thread.Sleep(700);
         Assert.Equal(paused, ItemCount(User));
         Assert.Contains("Mail ", Control<Label>(progress, "statusLabel").Text);
-        Assert.True(Control<ProgressBar>(progress, "progressBar").Value > 0);
+        // The bar starts again at 0 for each folder of 20 mails, and steps after each copy.
+        Assert.True(Control<ProgressBar>(progress, "progressBar").Value > 0 || paused % 20 <= 1);
         Click(progress, "pauseButton");
         Assert.Equal(Token(-1998044994), Finish(export));
         Assert.True(paused < 800);
