@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Aspose.Email.Exchange;
 
 /// <summary>
-/// Office 365 sign-in. OK means the client was created; zh() hands it to the caller.
+/// Office 365 sign-in. OK means the client was created; GetEwsClient() hands it to the caller.
 /// </summary>
 public sealed class ExportOptionsDialog : Form
 {
@@ -22,7 +22,7 @@ public sealed class ExportOptionsDialog : Form
         InitializeComponent();
     }
 
-    public IEWSClient zh()
+    public IEWSClient GetEwsClient()
     {
         return client;
     }

@@ -4,7 +4,7 @@
 public sealed class ImportItem
 {
     private string emailAddress;
-    private string password;
+    private string pstFilePath;
 
     public void SetEmailAddress(string value)
     {
@@ -14,17 +14,17 @@ public sealed class ImportItem
     /// <summary>
     /// The CSV's second field, which the migration opens as the PST file path.
     /// </summary>
-    public void SetPassword(string value)
+    public void SetPstFilePath(string value)
     {
-        password = value;
+        pstFilePath = value;
     }
 
-    public string anf()
+    public string GetPstFilePath()
     {
-        return password;
+        return pstFilePath;
     }
 
-    public string ang()
+    public string GetEmailAddress()
     {
         return emailAddress;
     }

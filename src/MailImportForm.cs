@@ -93,7 +93,7 @@ public sealed partial class MailImportForm : Form
 
                                 var user = new ImportItem();
                                 user.SetEmailAddress(test[0]);
-                                user.SetPassword(test[1]);
+                                user.SetPstFilePath(test[1]);
                                 this.Users.Add(user);
                                 li.SubItems.Add(test[1]);
                                 // A new ListViewItem is never already in the collection, so every

@@ -31,68 +31,68 @@ public sealed partial class MigrationForm {
     }
 
     private sealed partial class MailboxJob {
-        internal void axk() {
+        internal void ShowMailbox() {
             this.Owner.progressBar.Value = 0;
-            this.Owner.statusLabel.Text = "Migrating " + this.Item.anf() + " into mailbox " + this.Item.ang();
+            this.Owner.statusLabel.Text = "Migrating " + this.Item.GetPstFilePath() + " into mailbox " + this.Item.GetEmailAddress();
         }
     }
 
-    private sealed partial class MailFolderContext {
-        internal void axo() {
+    private sealed partial class MailboxContactFolderContext {
+        internal void StartFolder() {
             this.Owner.StartFolder(this.Folder);
         }
 
-        internal void axp() {
+        internal void AdvanceProgress() {
             this.Owner.AdvanceProgress();
         }
 
-        internal void axq() {
+        internal void ResetProgress() {
             this.Owner.progressBar.Value = 0;
         }
     }
 
-    private sealed partial class MailMessageContext {
-        internal void axt() {
+    private sealed partial class MailboxContactMessageContext {
+        internal void UpdateMessageLabel() {
             this.FolderContext.Owner.ShowMessage(this.FolderContext.Folder, this.Message);
         }
     }
 
     private sealed partial class CalendarFolderContext {
-        internal void aya() {
+        internal void StartFolder() {
             this.Owner.StartFolder(this.Folder);
         }
 
-        internal void ayb() {
+        internal void AdvanceProgress() {
             this.Owner.AdvanceProgress();
         }
 
-        internal void ayc() {
+        internal void ResetProgress() {
             this.Owner.progressBar.Value = 0;
         }
     }
 
     private sealed partial class CalendarMessageContext {
-        internal void axw() {
+        internal void UpdateMessageLabel() {
             this.FolderContext.Owner.ShowMessage(this.FolderContext.Folder, this.Message);
         }
     }
 
     private sealed partial class TaskFolderContext {
-        internal void ayg() {
+        internal void StartFolder() {
             this.Owner.StartFolder(this.Folder);
         }
 
-        internal void ayh() {
+        internal void AdvanceProgress() {
             this.Owner.AdvanceProgress();
         }
 
-        internal void ayi() {
+        internal void ResetProgress() {
             this.Owner.progressBar.Value = 0;
         }
     }
 
     private sealed partial class TaskMessageContext {
-        internal void ayl() {
+        internal void UpdateMessageLabel() {
             this.FolderContext.Owner.ShowMessage(this.FolderContext.Folder, this.Message);
         }
     }

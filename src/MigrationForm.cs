@@ -200,24 +200,24 @@ public sealed partial class MigrationForm : Form {
             MailboxJob job = new MailboxJob();
             job.Owner = this;
             job.Item = importItem;
-            // A blank path from anf() or a blank mailbox from ang() only shows a message. The loop
-            // then moves on to the next item.
-            if ((job.Item.anf() == null || job.Item.anf() == string.Empty)) {
+            // A blank PST path or a blank mailbox only shows a message. The loop then moves on to
+            // the next item.
+            if ((job.Item.GetPstFilePath() == null || job.Item.GetPstFilePath() == string.Empty)) {
                 MessageBox.Show("Landed on blank page. Please make sure before click start, all credentails field should not be blank.", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
 
-            else if ((job.Item.ang() == null || job.Item.ang() == string.Empty)) {
+            else if ((job.Item.GetEmailAddress() == null || job.Item.GetEmailAddress() == string.Empty)) {
                 MessageBox.Show("Landed on blank page. Please make sure before click start, all credentails field should not be blank.", "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
 
             else {
                 try {
-                    this.Invoke(new MethodInvoker(job.axk));
+                    this.Invoke(new MethodInvoker(job.ShowMailbox));
                     if ((this.GetExchangeClient() != null)) {
-                        ExchangeMailboxInfo mailboxInfo = this.GetExchangeClient().GetMailboxInfo(job.Item.ang());
-                        // anf() is used as the PST file path, opened read-only with FileShare.Read
-                        // so other readers of the file are not blocked.
-                        using (FileStream s = new FileStream(job.Item.anf(), FileMode.Open, FileAccess.Read, FileShare.Read))
+                        ExchangeMailboxInfo mailboxInfo = this.GetExchangeClient().GetMailboxInfo(job.Item.GetEmailAddress());
+                        // The PST file is opened read-only with FileShare.Read so other readers of the
+                        // file are not blocked.
+                        using (FileStream s = new FileStream(job.Item.GetPstFilePath(), FileMode.Open, FileAccess.Read, FileShare.Read))
                         using (PersonalStorage storage = PersonalStorage.FromStream(s)) {
                             // Branch order matters. The calendar and contacts flags are tested
                             // before migrateToMailbox, so setting either one skips the whole-store
@@ -245,7 +245,7 @@ public sealed partial class MigrationForm : Form {
                                 if ((this.targetFolderName == string.Empty)) {
                                     try {
                                         foreach (FolderInfo folder in storage.RootFolder.EnumerateFolders()) {
-                                            this.MigrateFolder(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()), folder);
+                                            this.MigrateFolder(this.GetExchangeClient().GetMailboxInfo(job.Item.GetEmailAddress()), folder);
                                         }
 
                                         migrated++;
@@ -262,8 +262,8 @@ public sealed partial class MigrationForm : Form {
                                         // The target folder is reused when it already exists under
                                         // the mailbox root, otherwise created there. The out
                                         // parameter supplies folderInfo in both cases.
-                                        if ((!this.GetExchangeClient().FolderExists(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()).RootUri, this.targetFolderName, out folderInfo))) {
-                                            folderInfo = this.GetExchangeClient().CreateFolder(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()).RootUri, this.targetFolderName);
+                                        if ((!this.GetExchangeClient().FolderExists(this.GetExchangeClient().GetMailboxInfo(job.Item.GetEmailAddress()).RootUri, this.targetFolderName, out folderInfo))) {
+                                            folderInfo = this.GetExchangeClient().CreateFolder(this.GetExchangeClient().GetMailboxInfo(job.Item.GetEmailAddress()).RootUri, this.targetFolderName);
                                         }
 
                                         // Backup folder name is the PST file name, "_", the UTC
@@ -271,13 +271,13 @@ public sealed partial class MigrationForm : Form {
                                         // "archive.pst" that is "archive_<long date>_Backup". A
                                         // second run on the same UTC day finds this folder and
                                         // appends into it.
-                                        string name = Path.GetFileNameWithoutExtension(job.Item.anf()) + "_" + (System.DateTime.UtcNow.ToLongDateString() + "_Backup");
+                                        string name = Path.GetFileNameWithoutExtension(job.Item.GetPstFilePath()) + "_" + (System.DateTime.UtcNow.ToLongDateString() + "_Backup");
                                         if ((!this.GetExchangeClient().FolderExists(folderInfo.Uri, name, out backupFolder))) {
                                             backupFolder = this.GetExchangeClient().CreateFolder(folderInfo.Uri, name);
                                         }
 
                                         foreach (FolderInfo folder in storage.RootFolder.EnumerateFolders()) {
-                                            this.MigrateFolderToTarget(this.GetExchangeClient().GetMailboxInfo(job.Item.ang()), folder, backupFolder);
+                                            this.MigrateFolderToTarget(this.GetExchangeClient().GetMailboxInfo(job.Item.GetEmailAddress()), folder, backupFolder);
                                         }
 
                                         migrated++;
@@ -298,7 +298,7 @@ public sealed partial class MigrationForm : Form {
                                     ExchangeFolderInfo subtreeFolder = this.GetExchangeClient().GetFolderInfo("IPM_SUBTREE");
                                     ExchangeFolderInfo backupFolder = new ExchangeFolderInfo();
                                     if ((subtreeFolder != null)) {
-                                        string name = Path.GetFileNameWithoutExtension(job.Item.anf()) + "_" + (System.DateTime.UtcNow.ToLongDateString() + "_Backup");
+                                        string name = Path.GetFileNameWithoutExtension(job.Item.GetPstFilePath()) + "_" + (System.DateTime.UtcNow.ToLongDateString() + "_Backup");
                                         if ((!this.GetExchangeClient().FolderExists(subtreeFolder.Uri, name, out backupFolder))) {
                                             backupFolder = this.GetExchangeClient().CreateFolder(subtreeFolder.Uri, name);
                                         }
@@ -344,7 +344,7 @@ public sealed partial class MigrationForm : Form {
                     }
 
                     else {
-                        MessageBox.Show("Can't connect to your mailbox. Please make sure you have credentials corrected or try again.", "Skip Mailbox " + job.Item.ang(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                        MessageBox.Show("Can't connect to your mailbox. Please make sure you have credentials corrected or try again.", "Skip Mailbox " + job.Item.GetEmailAddress(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         this.DialogResult = System.Windows.Forms.DialogResult.None;
                     }
                 }
@@ -406,18 +406,18 @@ public sealed partial class MigrationForm : Form {
     }
 
     private void MigrateContacts(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
-        MailFolderContext context = new MailFolderContext();
+        MailboxContactFolderContext context = new MailboxContactFolderContext();
         context.Owner = this;
         context.Folder = ecFolder;
         try {
             int counter = 0;
-            this.Invoke(new MethodInvoker(context.axo));
+            this.Invoke(new MethodInvoker(context.StartFolder));
             MapiContact contact = new MapiContact();
             foreach (MapiMessage message in context.Folder.EnumerateMapiMessages()) {
-                MailMessageContext messageContext = new MailMessageContext();
+                MailboxContactMessageContext messageContext = new MailboxContactMessageContext();
                 messageContext.FolderContext = context;
                 messageContext.Message = message;
-                this.Invoke(new MethodInvoker(messageContext.axt));
+                this.Invoke(new MethodInvoker(messageContext.UpdateMessageLabel));
                 // The trial cap is checked after the label update, so the 21st item's subject is
                 // briefly shown. counter is local to each call, so every folder and subfolder gets
                 // its own 20 items, and failed items count toward the cap too.
@@ -434,7 +434,7 @@ public sealed partial class MigrationForm : Form {
                     this.GetExchangeClient().MoveItem(itemUri, mailboxInfo.ContactsUri);
                     // The step delegate is created once per folder context and cached in
                     // ProgressStepInvoker. Every later item reuses it.
-                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.axp)));
+                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
                 }
 
                 catch (Exception exception) {
@@ -446,7 +446,7 @@ public sealed partial class MigrationForm : Form {
                 }
                 counter++;
             }
-            this.Invoke(new MethodInvoker(context.axq));
+            this.Invoke(new MethodInvoker(context.ResetProgress));
             // The outer catch covers the recursion too. An error enumerating one folder silently
             // ends that folder and all of its subfolders.
             if ((context.Folder.HasSubFolders)) {
@@ -466,13 +466,13 @@ public sealed partial class MigrationForm : Form {
         context.Folder = ecFolder;
         try {
             int counter = 0;
-            this.Invoke(new MethodInvoker(context.aya));
+            this.Invoke(new MethodInvoker(context.StartFolder));
             MapiCalendar calendar = new MapiCalendar();
             foreach (MapiMessage message in context.Folder.EnumerateMapiMessages()) {
                 CalendarMessageContext messageContext = new CalendarMessageContext();
                 messageContext.FolderContext = context;
                 messageContext.Message = message;
-                this.Invoke(new MethodInvoker(messageContext.axw));
+                this.Invoke(new MethodInvoker(messageContext.UpdateMessageLabel));
                 if ((this.isTrial && (counter >= 20))) {
                     break;
                 }
@@ -497,7 +497,7 @@ public sealed partial class MigrationForm : Form {
 
                     // The bar advances even when the date filter skipped the item, so progress
                     // counts items examined, not uploaded.
-                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.ayb)));
+                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
                 }
 
                 catch (Exception exception) {
@@ -509,7 +509,7 @@ public sealed partial class MigrationForm : Form {
                 }
                 counter++;
             }
-            this.Invoke(new MethodInvoker(context.ayc));
+            this.Invoke(new MethodInvoker(context.ResetProgress));
             if ((context.Folder.HasSubFolders)) {
                 foreach (FolderInfo subFolder in context.Folder.EnumerateFolders()) {
                     this.MigrateCalendar(mailboxInfo, subFolder);
@@ -531,13 +531,13 @@ public sealed partial class MigrationForm : Form {
         context.Folder = ecFolder;
         try {
             int counter = 0;
-            this.Invoke(new MethodInvoker(context.ayg));
+            this.Invoke(new MethodInvoker(context.StartFolder));
             MapiTask task = new MapiTask();
             foreach (MapiMessage message in context.Folder.EnumerateMapiMessages()) {
                 TaskMessageContext messageContext = new TaskMessageContext();
                 messageContext.FolderContext = context;
                 messageContext.Message = message;
-                this.Invoke(new MethodInvoker(messageContext.ayl));
+                this.Invoke(new MethodInvoker(messageContext.UpdateMessageLabel));
                 if ((this.isTrial && (counter >= 20))) {
                     break;
                 }
@@ -592,7 +592,7 @@ public sealed partial class MigrationForm : Form {
                         this.GetExchangeClient().CreateTask(mailboxInfo.TasksUri, task2);
                     }
 
-                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.ayh)));
+                    this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
                 }
 
                 catch (Exception exception) {
@@ -604,7 +604,7 @@ public sealed partial class MigrationForm : Form {
                 }
                 counter++;
             }
-            this.Invoke(new MethodInvoker(context.ayi));
+            this.Invoke(new MethodInvoker(context.ResetProgress));
             if ((context.Folder.HasSubFolders)) {
                 foreach (FolderInfo subFolder in context.Folder.EnumerateFolders()) {
                     this.MigrateTasks(mailboxInfo, subFolder);
@@ -1199,7 +1199,7 @@ public sealed partial class MigrationForm : Form {
         public MigrationForm Owner;
     }
 
-    private sealed partial class MailFolderContext {
+    private sealed partial class MailboxContactFolderContext {
         /// <summary>
         /// Per-folder state for a contacts walk. ProgressStepInvoker caches the progress delegate
         /// for that folder.
@@ -1209,9 +1209,9 @@ public sealed partial class MigrationForm : Form {
         public MethodInvoker ProgressStepInvoker;
     }
 
-    private sealed partial class MailMessageContext {
+    private sealed partial class MailboxContactMessageContext {
         public MapiMessage Message;
-        public MailFolderContext FolderContext;
+        public MailboxContactFolderContext FolderContext;
     }
 
     private sealed partial class CalendarMessageContext {

@@ -241,7 +241,7 @@ namespace BridaDor
                 {
                     // This call differs from the selected-folders call only in its fifth argument.
                     // The export reads the checked state from the shared tree view.
-                    progressDialog = new ExportProgressDialog(optionsDialog.zh(), personalStorage, treeViewFolders, folderPath, StringLookup.avd(-1998045032), StringLookup.avd(-1998045042), isTrial, radioPrimary.Checked, mailboxName, checkDateFilter.Checked, dateFrom.Value, dateTo.Value, checkSaveOutput.Checked, textOutputFolder.Text,radioAlternate.Checked);
+                    progressDialog = new ExportProgressDialog(optionsDialog.GetEwsClient(), personalStorage, treeViewFolders, folderPath, StringLookup.avd(-1998045032), StringLookup.avd(-1998045042), isTrial, radioPrimary.Checked, mailboxName, checkDateFilter.Checked, dateFrom.Value, dateTo.Value, checkSaveOutput.Checked, textOutputFolder.Text,radioAlternate.Checked);
 
                     if (progressDialog.ShowDialog() == DialogResult.OK)
                     {
@@ -260,7 +260,7 @@ namespace BridaDor
 
                     if (hasCheckedFolders)
                     {
-                        progressDialog = new ExportProgressDialog(optionsDialog.zh(), personalStorage, treeViewFolders, folderPath, StringLookup.avd(-1998045058), StringLookup.avd(-1998045042), isTrial, radioPrimary.Checked, mailboxName, checkDateFilter.Checked, dateFrom.Value, dateTo.Value, checkSaveOutput.Checked, textOutputFolder.Text, radioAlternate.Checked);
+                        progressDialog = new ExportProgressDialog(optionsDialog.GetEwsClient(), personalStorage, treeViewFolders, folderPath, StringLookup.avd(-1998045058), StringLookup.avd(-1998045042), isTrial, radioPrimary.Checked, mailboxName, checkDateFilter.Checked, dateFrom.Value, dateTo.Value, checkSaveOutput.Checked, textOutputFolder.Text, radioAlternate.Checked);
 
                         if (progressDialog.ShowDialog() == DialogResult.OK)
                         {
