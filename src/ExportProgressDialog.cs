@@ -311,7 +311,7 @@ public sealed class ExportProgressDialog : Form
                 // is aborted.
                 if (targetPst != null)
                 {
-                    ((IDisposable)targetPst).Dispose();
+                    targetPst.Dispose();
                 }
             }
         }
@@ -328,9 +328,8 @@ public sealed class ExportProgressDialog : Form
                 {
                     // With no folder name given, each top-level PST folder is placed under the
                     // mailbox root. The well-known folders are mapped by CopyCheckedNodeToMailbox.
-                    foreach (object obj in this.folderTree.Nodes[0].Nodes)
+                    foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                     {
-                        TreeNode node = (TreeNode)obj;
                         this.CopyCheckedNodeToMailbox(node, rootFolder);
                     }
                 }
@@ -343,9 +342,8 @@ public sealed class ExportProgressDialog : Form
                         namedFolder = this.ewsClient.CreateFolder(this.ewsClient.MailboxInfo.RootUri, this.targetFolderName);
                     }
                     this.targetFolder = namedFolder;
-                    foreach (object obj2 in this.folderTree.Nodes[0].Nodes)
+                    foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                     {
-                        TreeNode node = (TreeNode)obj2;
                         this.CopyCheckedNodeToFolder(node, namedFolder);
                     }
                 }
@@ -364,9 +362,8 @@ public sealed class ExportProgressDialog : Form
                             bool archiveFound = archiveFolder != null;
                             if (archiveFound)
                             {
-                                foreach (object obj3 in this.folderTree.Nodes[0].Nodes)
+                                foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                                 {
-                                    TreeNode node = (TreeNode)obj3;
                                     this.CopyCheckedNodeToArchive(node, archiveFolder);
                                 }
                             }
@@ -396,9 +393,8 @@ public sealed class ExportProgressDialog : Form
                             {
                                 namedFolder = this.ewsClient.CreateFolder(archiveFolder.Uri, this.targetFolderName);
                             }
-                            foreach (object obj4 in this.folderTree.Nodes[0].Nodes)
+                            foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                             {
-                                TreeNode node = (TreeNode)obj4;
                                 this.CopyCheckedNodeToArchive(node, namedFolder);
                             }
                         }
@@ -426,9 +422,8 @@ public sealed class ExportProgressDialog : Form
             // becomes "14-05-09" and cannot be split into nested folders. UtcNow is used here,
             // while log and PST names use local time.
             exportFolder = this.ewsClient.CreateFolder(this.ewsClient.MailboxInfo.RootUri, StringLookup.avd(-1998043733) + DateTime.UtcNow.ToLongTimeString().Replace(':', '-').Replace('/', '-') + StringLookup.avd(-1998043815));
-            foreach (object obj in this.folderTree.Nodes[0].Nodes)
+            foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
             {
-                TreeNode node = (TreeNode)obj;
                 this.ExportNotesNode(node, exportFolder);
             }
         }
@@ -438,9 +433,8 @@ public sealed class ExportProgressDialog : Form
             if (journalMode)
             {
                 exportFolder = this.ewsClient.CreateFolder(this.ewsClient.MailboxInfo.RootUri, StringLookup.avd(-1998043784) + DateTime.UtcNow.ToLongTimeString().Replace(':', '-').Replace('/', '-') + StringLookup.avd(-1998043815));
-                foreach (object obj2 in this.folderTree.Nodes[0].Nodes)
+                foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                 {
-                    TreeNode node = (TreeNode)obj2;
                     this.ExportJournalNode(node, exportFolder);
                 }
             }
@@ -454,9 +448,8 @@ public sealed class ExportProgressDialog : Form
                     {
                         try
                         {
-                            foreach (object obj3 in this.folderTree.Nodes[0].Nodes)
+                            foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                             {
-                                TreeNode node = (TreeNode)obj3;
                                 this.CopyNodeToMailbox(node, this.ewsClient.GetFolderInfo(this.ewsClient.MailboxInfo.RootUri));
                             }
                         }
@@ -476,9 +469,8 @@ public sealed class ExportProgressDialog : Form
                             {
                                 namedFolder = this.ewsClient.CreateFolder(this.ewsClient.MailboxInfo.RootUri, this.targetFolderName);
                             }
-                            foreach (object obj4 in this.folderTree.Nodes[0].Nodes)
+                            foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                             {
-                                TreeNode node = (TreeNode)obj4;
                                 this.CopyCheckedNodeToFolder(node, namedFolder);
                             }
                         }
@@ -502,9 +494,8 @@ public sealed class ExportProgressDialog : Form
                             bool archiveFound = archiveFolder != null;
                             if (archiveFound)
                             {
-                                foreach (object obj5 in this.folderTree.Nodes[0].Nodes)
+                                foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                                 {
-                                    TreeNode node = (TreeNode)obj5;
                                     // The archive is filled through CopyCheckedNodeToFolder here.
                                     // ExportCheckedFolders uses CopyCheckedNodeToArchive instead.
                                     this.CopyCheckedNodeToFolder(node, archiveFolder);
@@ -538,9 +529,8 @@ public sealed class ExportProgressDialog : Form
                                 {
                                     namedFolder = this.ewsClient.CreateFolder(archiveFolder.Uri, this.targetFolderName);
                                 }
-                                foreach (object obj6 in this.folderTree.Nodes[0].Nodes)
+                                foreach (TreeNode node in this.folderTree.Nodes[0].Nodes)
                                 {
-                                    TreeNode node = (TreeNode)obj6;
                                     this.CopyCheckedNodeToFolder(node, namedFolder);
                                 }
                             }
@@ -589,9 +579,8 @@ public sealed class ExportProgressDialog : Form
                 this.Invoke(new MethodInvoker(this.ShowNotesFolderStatus));
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializeNotesProgress));
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -623,9 +612,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasChildren = node.Nodes.Count > 0;
                 if (hasChildren)
                 {
-                    foreach (object obj2 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        TreeNode child = (TreeNode)obj2;
                         this.ExportNotesNode(child, destination);
                     }
                 }
@@ -651,9 +639,8 @@ public sealed class ExportProgressDialog : Form
                 this.Invoke(new MethodInvoker(this.ShowJournalFolderStatus));
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializeJournalProgress));
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -682,9 +669,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasChildren = node.Nodes.Count > 0;
                 if (hasChildren)
                 {
-                    foreach (object obj2 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        TreeNode child = (TreeNode)obj2;
                         this.ExportJournalNode(child, destination);
                     }
                 }
@@ -774,9 +760,8 @@ public sealed class ExportProgressDialog : Form
                 // read from it.
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializePstCopyProgress));
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -840,9 +825,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasChildren = node.Nodes.Count > 0;
                 if (hasChildren)
                 {
-                    foreach (object obj2 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        TreeNode child = (TreeNode)obj2;
                         this.CopyCheckedNodeToPst(targetPst, child, destination);
                     }
                 }
@@ -859,9 +843,8 @@ public sealed class ExportProgressDialog : Form
             bool hasChildNodes = node.Nodes.Count > 0;
             if (hasChildNodes)
             {
-                foreach (object obj3 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    TreeNode child = (TreeNode)obj3;
                     this.CopyCheckedNodeToPst(targetPst, child, parentFolder);
                 }
             }
@@ -891,9 +874,8 @@ public sealed class ExportProgressDialog : Form
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializeFolderCopyProgress));
                 MailMessage mailMessage = new MailMessage();
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1044,9 +1026,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasChildren = node.Nodes.Count > 0;
                 if (hasChildren)
                 {
-                    foreach (object obj2 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        TreeNode child = (TreeNode)obj2;
                         this.CopyCheckedNodeToFolder(child, destination);
                     }
                 }
@@ -1062,9 +1043,8 @@ public sealed class ExportProgressDialog : Form
             bool hasChildren = node.Nodes.Count > 0;
             if (hasChildren)
             {
-                foreach (object obj3 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    TreeNode child = (TreeNode)obj3;
                     this.CopyCheckedNodeToFolder(child, parentFolder);
                 }
             }
@@ -1230,9 +1210,8 @@ public sealed class ExportProgressDialog : Form
             }
             this.Invoke(new MethodInvoker(this.InitializeMailboxNodeProgress));
             mailMessage = new MailMessage();
-            foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+            foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
             {
-                MapiMessage message = (MapiMessage)obj;
                 this.Invoke(new MethodInvoker(delegate()
                 {
                     this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1294,9 +1273,8 @@ public sealed class ExportProgressDialog : Form
             bool hasChildren = node.Nodes.Count > 0;
             if (hasChildren)
             {
-                foreach (object obj2 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    TreeNode child = (TreeNode)obj2;
                     // Every top-level node is copied whether or not it is checked, but descendants
                     // go through CopyCheckedNodeToFolder, so below the top level only checked
                     // folders are copied.
@@ -1333,9 +1311,8 @@ public sealed class ExportProgressDialog : Form
                 this.FindSourceFolder(this.sourcePst.RootFolder);
                 this.Invoke(new MethodInvoker(this.InitializeArchiveNodeProgress));
                 MailMessage mailMessage = new MailMessage();
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1476,9 +1453,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasChildren = node.Nodes.Count > 0;
                 if (hasChildren)
                 {
-                    foreach (object obj2 in node.Nodes)
+                    foreach (TreeNode child in node.Nodes)
                     {
-                        TreeNode child = (TreeNode)obj2;
                         this.CopyCheckedNodeToArchive(child, destination);
                     }
                 }
@@ -1492,9 +1468,8 @@ public sealed class ExportProgressDialog : Form
             bool hasChildren = node.Nodes.Count > 0;
             if (hasChildren)
             {
-                foreach (object obj3 in node.Nodes)
+                foreach (TreeNode child in node.Nodes)
                 {
-                    TreeNode child = (TreeNode)obj3;
                     this.CopyCheckedNodeToArchive(child, parentFolder);
                 }
             }
@@ -1643,9 +1618,8 @@ public sealed class ExportProgressDialog : Form
                 }
                 this.Invoke(new MethodInvoker(this.InitializeCheckedMailboxNodeProgress));
                 MailMessage mailMessage = new MailMessage();
-                foreach (object obj in this.currentPstFolder.EnumerateMapiMessages())
+                foreach (MapiMessage message in this.currentPstFolder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + this.currentFolderName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1713,9 +1687,8 @@ public sealed class ExportProgressDialog : Form
         bool hasChildren = node.Nodes.Count > 0;
         if (hasChildren)
         {
-            foreach (object obj2 in node.Nodes)
+            foreach (TreeNode child in node.Nodes)
             {
-                TreeNode child = (TreeNode)obj2;
                 this.CopyCheckedNodeToMailbox(child, destination);
             }
         }
@@ -1746,9 +1719,8 @@ public sealed class ExportProgressDialog : Form
                 this.statusLabel.Text = StringLookup.avd(-1998044250) + folder.DisplayName + StringLookup.avd(-1998044225);
             }));
             MapiContact contact = new MapiContact();
-            foreach (object obj in folder.EnumerateMapiMessages())
+            foreach (MapiMessage message in folder.EnumerateMapiMessages())
             {
-                MapiMessage message = (MapiMessage)obj;
                 this.Invoke(new MethodInvoker(delegate()
                 {
                     this.statusLabel.Text = StringLookup.avd(-1998044258) + folder.DisplayName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1805,9 +1777,8 @@ public sealed class ExportProgressDialog : Form
             bool hasSubFolders = folder.HasSubFolders;
             if (hasSubFolders)
             {
-                foreach (object obj2 in folder.EnumerateFolders())
+                foreach (FolderInfo subFolder in folder.EnumerateFolders())
                 {
-                    FolderInfo subFolder = (FolderInfo)obj2;
                     this.ImportContacts(client, subFolder);
                 }
             }
@@ -1846,9 +1817,8 @@ public sealed class ExportProgressDialog : Form
                     this.statusLabel.Text = StringLookup.avd(-1998044250) + folder.DisplayName + StringLookup.avd(-1998044225);
                 }));
                 MailMessage mailMessage = new MailMessage();
-                foreach (object obj in folder.EnumerateMapiMessages())
+                foreach (MapiMessage message in folder.EnumerateMapiMessages())
                 {
-                    MapiMessage message = (MapiMessage)obj;
                     this.Invoke(new MethodInvoker(delegate()
                     {
                         this.statusLabel.Text = StringLookup.avd(-1998044258) + folder.DisplayName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
@@ -1904,9 +1874,8 @@ public sealed class ExportProgressDialog : Form
                 bool hasSubFolders = folder.HasSubFolders;
                 if (hasSubFolders)
                 {
-                    foreach (object obj2 in folder.EnumerateFolders())
+                    foreach (FolderInfo subFolder in folder.EnumerateFolders())
                     {
-                        FolderInfo subFolder = (FolderInfo)obj2;
                         this.ImportCalendar(client, subFolder);
                     }
                 }
@@ -1939,9 +1908,8 @@ public sealed class ExportProgressDialog : Form
                 }
                 this.statusLabel.Text = StringLookup.avd(-1998044250) + folder.DisplayName + StringLookup.avd(-1998044225);
             }));
-            foreach (object obj in folder.EnumerateMapiMessages())
+            foreach (MapiMessage message in folder.EnumerateMapiMessages())
             {
-                MapiMessage message = (MapiMessage)obj;
                 this.Invoke(new MethodInvoker(delegate()
                 {
                     this.statusLabel.Text = StringLookup.avd(-1998044258) + folder.DisplayName + StringLookup.avd(-1998044279) + message.Subject + StringLookup.avd(-1998044225);
