@@ -98,8 +98,7 @@ public sealed class ExportProgressDialog : Form
         // From here on, '/' in a folder name passed to the client is read as a path separator. The
         // generated folder names at 345 and 357 replace '/' for this reason.
         this.ewsClient.UseSlashAsFolderSeparator = true;
-        bool createLog = this.enableLogging;
-        if (createLog)
+        if (this.enableLogging)
         {
             // The log subdirectory is created before the file name is appended to the path, so the
             // path still names a directory at this point. CreateDirectory does nothing if it
@@ -130,8 +129,7 @@ public sealed class ExportProgressDialog : Form
     /// </summary>
     private void OnNetworkAvailabilityChanged(object sender, NetworkAvailabilityEventArgs e)
     {
-        bool isAvailable = e.IsAvailable;
-        if (isAvailable)
+        if (e.IsAvailable)
         {
             // The caption is updated before the thread is resumed, so the pause button's text
             // matches the thread state. OnPauseClick decides what to do from that text. A thread
@@ -141,8 +139,7 @@ public sealed class ExportProgressDialog : Form
             {
                 this.exportThread.Resume();
             }
-            bool logEnabled = this.enableLogging;
-            if (logEnabled)
+            if (this.enableLogging)
             {
                 // The log is opened and closed for each line, so no handle is held while the
                 // thread is suspended or aborted.
@@ -161,8 +158,7 @@ public sealed class ExportProgressDialog : Form
         {
             this.exportThread.Suspend();
         }
-        bool logDisconnect = this.enableLogging;
-        if (logDisconnect)
+        if (this.enableLogging)
         {
             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
             {
@@ -199,8 +195,7 @@ public sealed class ExportProgressDialog : Form
                 this.exportThread.Resume();
             }
             this.exportThread.Abort();
-            bool logEnabled = this.enableLogging;
-            if (logEnabled)
+            if (this.enableLogging)
             {
                 using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                 {
@@ -214,8 +209,7 @@ public sealed class ExportProgressDialog : Form
 
     private void RunExport()
     {
-        bool logStart = this.enableLogging;
-        if (logStart)
+        if (this.enableLogging)
         {
             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
             {
@@ -251,8 +245,7 @@ public sealed class ExportProgressDialog : Form
                 }
             }
         }
-        bool logEnd = this.enableLogging;
-        if (logEnd)
+        if (this.enableLogging)
         {
             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
             {
@@ -263,8 +256,7 @@ public sealed class ExportProgressDialog : Form
 
     private void FindSourceFolder(FolderInfo parent)
     {
-        bool hasSubFolders = parent.HasSubFolders;
-        if (hasSubFolders)
+        if (parent.HasSubFolders)
         {
             foreach (FolderInfo subFolder in parent.GetSubFolders())
             {
@@ -319,8 +311,7 @@ public sealed class ExportProgressDialog : Form
         {
             // Mailbox takes precedence here: the archive branch runs only when the mailbox target
             // is off. In ExportFolders both targets can run in the same pass.
-            bool toMailbox = this.exportToMailbox;
-            if (toMailbox)
+            if (this.exportToMailbox)
             {
                 ExchangeFolderInfo rootFolder = this.ewsClient.GetFolderInfo(this.ewsClient.MailboxInfo.RootUri);
                 bool noFolderName = this.targetFolderName == string.Empty;
@@ -350,8 +341,7 @@ public sealed class ExportProgressDialog : Form
             }
             else
             {
-                bool toArchive = this.exportToArchive;
-                if (toArchive)
+                if (this.exportToArchive)
                 {
                     bool noFolderName = this.targetFolderName == string.Empty;
                     if (noFolderName)
@@ -440,8 +430,7 @@ public sealed class ExportProgressDialog : Form
             }
             else
             {
-                bool toMailbox = this.exportToMailbox;
-                if (toMailbox)
+                if (this.exportToMailbox)
                 {
                     bool noFolderName = this.targetFolderName == string.Empty;
                     if (noFolderName)
@@ -482,8 +471,7 @@ public sealed class ExportProgressDialog : Form
                 }
                 // This is not an else of the mailbox branch. When both flags are set, items are
                 // copied to the mailbox and then to the archive.
-                bool toArchive = this.exportToArchive;
-                if (toArchive)
+                if (this.exportToArchive)
                 {
                     bool noFolderName = this.targetFolderName == string.Empty;
                     if (noFolderName)
@@ -683,8 +671,7 @@ public sealed class ExportProgressDialog : Form
 
     private void CopyCheckedNodeToPst(PersonalStorage targetPst, TreeNode node, FolderInfo parentFolder)
     {
-        bool isChecked = node.Checked;
-        if (isChecked)
+        if (node.Checked)
         {
             FolderInfo destination = new FolderInfo();
 
@@ -775,8 +762,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     try
                     {
-                        bool filterByDate = this.useDateFilter;
-                        if (filterByDate)
+                        if (this.useDateFilter)
                         {
                             // Only the date part is compared and both ends are inclusive. A
                             // message delivered at 23:59 on the end day is kept, and one delivered
@@ -798,8 +784,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     catch (Exception exception)
                     {
-                        bool logEnabled = this.enableLogging;
-                        if (logEnabled)
+                        if (this.enableLogging)
                         {
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
@@ -853,8 +838,7 @@ public sealed class ExportProgressDialog : Form
 
     private void CopyCheckedNodeToFolder(TreeNode node, ExchangeFolderInfo parentFolder)
     {
-        bool isChecked = node.Checked;
-        if (isChecked)
+        if (node.Checked)
         {
             ExchangeFolderInfo destination = new ExchangeFolderInfo();
 
@@ -958,8 +942,7 @@ public sealed class ExportProgressDialog : Form
                         bool isCalendarFolder = this.currentPstFolder.ContainerClass == StringLookup.avd(-1998043555);
                         if (isCalendarFolder)
                         {
-                            bool filterByDate = this.useDateFilter;
-                            if (filterByDate)
+                            if (this.useDateFilter)
                             {
                                 // calendar holds a converted item only when the appointment branch
                                 // at 785 ran for this item. Otherwise it is the blank MapiCalendar
@@ -977,8 +960,7 @@ public sealed class ExportProgressDialog : Form
                         }
                         else
                         {
-                            bool filterByDate = this.useDateFilter;
-                            if (filterByDate)
+                            if (this.useDateFilter)
                             {
                                 bool inRange = mailMessage.Date.Date >= this.filterStartDate.Date && mailMessage.Date.Date <= this.filterEndDate.Date;
                                 if (inRange)
@@ -995,8 +977,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     catch (Exception exception)
                     {
-                        bool logEnabled = this.enableLogging;
-                        if (logEnabled)
+                        if (this.enableLogging)
                         {
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
@@ -1229,8 +1210,7 @@ public sealed class ExportProgressDialog : Form
                     {
                         ConvertAsTnef = true
                     });
-                    bool filterByDate = this.useDateFilter;
-                    if (filterByDate)
+                    if (this.useDateFilter)
                     {
                         bool inRange = mailMessage.Date.Date >= this.filterStartDate.Date && mailMessage.Date.Date <= this.filterEndDate.Date;
                         if (inRange)
@@ -1246,8 +1226,7 @@ public sealed class ExportProgressDialog : Form
                 }
                 catch (Exception exception)
                 {
-                    bool logEnabled = this.enableLogging;
-                    if (logEnabled)
+                    if (this.enableLogging)
                     {
                         using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                         {
@@ -1293,8 +1272,7 @@ public sealed class ExportProgressDialog : Form
 
         // The name is stored before the check, so unchecked nodes update currentFolderName too.
         this.currentFolderName = node.Name;
-        bool isChecked = node.Checked;
-        if (isChecked)
+        if (node.Checked)
         {
             try
             {
@@ -1392,8 +1370,7 @@ public sealed class ExportProgressDialog : Form
                         bool isCalendarFolder = this.currentPstFolder.ContainerClass == StringLookup.avd(-1998043555);
                         if (isCalendarFolder)
                         {
-                            bool filterByDate = this.useDateFilter;
-                            if (filterByDate)
+                            if (this.useDateFilter)
                             {
                                 bool inRange = calendar.EndDate.Date >= this.filterStartDate.Date && calendar.EndDate.Date <= this.filterEndDate.Date;
                                 if (inRange)
@@ -1408,8 +1385,7 @@ public sealed class ExportProgressDialog : Form
                         }
                         else
                         {
-                            bool filterByDate = this.useDateFilter;
-                            if (filterByDate)
+                            if (this.useDateFilter)
                             {
                                 bool inRange = mailMessage.Date.Date >= this.filterStartDate.Date && mailMessage.Date.Date <= this.filterEndDate.Date;
                                 if (inRange)
@@ -1426,8 +1402,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     catch (Exception exception)
                     {
-                        bool logEnabled = this.enableLogging;
-                        if (logEnabled)
+                        if (this.enableLogging)
                         {
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
@@ -1480,8 +1455,7 @@ public sealed class ExportProgressDialog : Form
     {
         ExchangeFolderInfo destination = new ExchangeFolderInfo();
 
-        bool isChecked = node.Checked;
-        if (isChecked)
+        if (node.Checked)
         {
             try
             {
@@ -1635,8 +1609,7 @@ public sealed class ExportProgressDialog : Form
                         {
                             ConvertAsTnef = true
                         });
-                        bool filterByDate = this.useDateFilter;
-                        if (filterByDate)
+                        if (this.useDateFilter)
                         {
                             bool inRange = mailMessage.Date.Date >= this.filterStartDate.Date && mailMessage.Date.Date <= this.filterEndDate.Date;
                             if (inRange)
@@ -1652,8 +1625,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     catch (Exception exception)
                     {
-                        bool logEnabled = this.enableLogging;
-                        if (logEnabled)
+                        if (this.enableLogging)
                         {
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
@@ -1747,8 +1719,7 @@ public sealed class ExportProgressDialog : Form
                 }
                 catch (Exception exception)
                 {
-                    bool logEnabled = this.enableLogging;
-                    if (logEnabled)
+                    if (this.enableLogging)
                     {
                         using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                         {
@@ -1774,8 +1745,7 @@ public sealed class ExportProgressDialog : Form
             {
                 this.progressBar.Value = 0;
             }));
-            bool hasSubFolders = folder.HasSubFolders;
-            if (hasSubFolders)
+            if (folder.HasSubFolders)
             {
                 foreach (FolderInfo subFolder in folder.EnumerateFolders())
                 {
@@ -1846,8 +1816,7 @@ public sealed class ExportProgressDialog : Form
                     }
                     catch (Exception exception)
                     {
-                        bool logEnabled = this.enableLogging;
-                        if (logEnabled)
+                        if (this.enableLogging)
                         {
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
@@ -1871,8 +1840,7 @@ public sealed class ExportProgressDialog : Form
                 {
                     this.progressBar.Value = 0;
                 }));
-                bool hasSubFolders = folder.HasSubFolders;
-                if (hasSubFolders)
+                if (folder.HasSubFolders)
                 {
                     foreach (FolderInfo subFolder in folder.EnumerateFolders())
                     {
@@ -1951,8 +1919,7 @@ public sealed class ExportProgressDialog : Form
                 }
                 catch (Exception exception)
                 {
-                    bool logEnabled = this.enableLogging;
-                    if (logEnabled)
+                    if (this.enableLogging)
                     {
                         using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                         {
@@ -1989,8 +1956,7 @@ public sealed class ExportProgressDialog : Form
         bool isPauseCaption = this.pauseButton.Text == StringLookup.avd(-1998043243);
         if (isPauseCaption)
         {
-            bool logEnabled = this.enableLogging;
-            if (logEnabled)
+            if (this.enableLogging)
             {
                 using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                 {
@@ -2002,8 +1968,7 @@ public sealed class ExportProgressDialog : Form
         }
         else
         {
-            bool logEnabled = this.enableLogging;
-            if (logEnabled)
+            if (this.enableLogging)
             {
                 using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                 {

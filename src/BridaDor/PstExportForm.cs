@@ -103,16 +103,15 @@ namespace BridaDor
         /// </summary>
         void MarkCheckedFolders(TreeNode node)
         {
-            int num = 0;
+            int checkedChildren = 0;
             bool hasChildren = node.Nodes.Count > 0;
             if (hasChildren)
             {
                 foreach (TreeNode child in node.Nodes)
                 {
-                    bool isChecked = child.Checked;
-                    if (isChecked)
+                    if (child.Checked)
                     {
-                        num++;
+                        checkedChildren++;
                     }
                 }
             }
@@ -126,7 +125,7 @@ namespace BridaDor
                     MarkCheckedFolders(folder);
                 }
             }
-            bool anyChecked = num > 0;
+            bool anyChecked = checkedChildren > 0;
             if (anyChecked)
             {
                 hasCheckedFolders = true;
