@@ -73,8 +73,8 @@ public sealed class ExportProgressDialog : Form
 
     /// <summary>
     /// folderName may be empty, which means the default mailbox or archive layout is used.
-    /// logFolder is used only when logging is true. The client is changed at 96, so it is shared
-    /// with the caller in that state.
+    /// logFolder is used only when logging is true. The constructor sets the client's
+    /// UseSlashAsFolderSeparator, so it is shared with the caller in that state.
     /// </summary>
     public ExportProgressDialog(IEWSClient client, PersonalStorage pst, TreeView tree, string sourceFile, string target, string mode, bool demoVersion, bool toMailbox, string folderName, bool dateFilter, DateTime startDate, DateTime endDate, bool logging, string logFolder, bool toArchive)
     {
@@ -96,7 +96,7 @@ public sealed class ExportProgressDialog : Form
         this.outputDirectory = logFolder;
         this.exportToArchive = toArchive;
         // From here on, '/' in a folder name passed to the client is read as a path separator. The
-        // generated folder names at 345 and 357 replace '/' for this reason.
+        // folder names generated in ExportFolders replace '/' for this reason.
         this.ewsClient.UseSlashAsFolderSeparator = true;
         if (this.enableLogging)
         {
@@ -188,8 +188,9 @@ public sealed class ExportProgressDialog : Form
         {
             // Abort raises ThreadAbortException in the export thread. The catch (Exception) blocks
             // there catch it, but the runtime rethrows it at the end of each catch, so the thread
-            // still ends. The finally at 238 still runs and closes a PST being written. A paused
-            // thread is resumed first, because a suspended thread can't be aborted.
+            // still ends. The finally in ExportCheckedFolders still runs and closes a PST being
+            // written. A paused thread is resumed first, because a suspended thread can't be
+            // aborted.
             if ((this.exportThread.ThreadState & ThreadState.Suspended) != 0)
             {
                 this.exportThread.Resume();
@@ -217,7 +218,7 @@ public sealed class ExportProgressDialog : Form
             }
         }
         // ExportFolders closes the dialog itself when it finishes; a run that ends early on an
-        // error is closed here without the OK result. The end-of-run log line at 200 is written
+        // error is closed here without the OK result. The end-of-run log line below is written
         // after the form has closed.
         bool checkedExport = this.exportTarget == StringLookup.avd(-1998045058);
         if (checkedExport)
@@ -362,7 +363,7 @@ public sealed class ExportProgressDialog : Form
                                 this.archiveErrorForm.ShowDialog();
                             }
                             // With no folder name given, this return always ends the method, so
-                            // the block from 307 runs only when a folder name was given.
+                            // the block below runs only when a folder name was given.
                             return;
                         }
                         catch (Exception)
@@ -492,7 +493,7 @@ public sealed class ExportProgressDialog : Form
                             else
                             {
                                 this.archiveErrorForm.ShowDialog();
-                                // These returns skip CloseWithSuccess at 472, so RunExport closes
+                                // These returns skip CloseWithSuccess at the end, so RunExport closes
                                 // the dialog without the OK result.
                                 return;
                             }
@@ -550,7 +551,7 @@ public sealed class ExportProgressDialog : Form
 
     private void ExportNotesNode(TreeNode node, ExchangeFolderInfo destination)
     {
-        // Only nodes whose text contains this marker are exported, and the recursion at 526 goes
+        // Only nodes whose text contains this marker are exported, and the recursion below goes
         // only into children of matching nodes, so a match below a non-matching node is never
         // reached.
         bool isNotes = node.Text.Contains(StringLookup.avd(-1998030774));
@@ -945,8 +946,8 @@ public sealed class ExportProgressDialog : Form
                             if (this.useDateFilter)
                             {
                                 // calendar holds a converted item only when the appointment branch
-                                // at 785 ran for this item. Otherwise it is the blank MapiCalendar
-                                // created at 783, and its EndDate is what gets compared.
+                                // above ran for this item. Otherwise it is the blank MapiCalendar
+                                // created before it, and its EndDate is what gets compared.
                                 bool inRange = calendar.EndDate.Date >= this.filterStartDate.Date && calendar.EndDate.Date <= this.filterEndDate.Date;
                                 if (inRange)
                                 {
@@ -982,9 +983,9 @@ public sealed class ExportProgressDialog : Form
                             using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                             {
                                 // If conversion throws, mailMessage still holds the previous item,
-                                // or the empty message from 768, so the logged subject belongs to
-                                // that item. count is the zero-based position in the folder, so
-                                // the third item is logged as 2.
+                                // or the empty message made before the loop, so the logged subject
+                                // belongs to that item. count is the zero-based position in the
+                                // folder, so the third item is logged as 2.
                                 writer.WriteLine(string.Concat(new object[]
                                 {
                                     DateTime.Now,
@@ -1470,7 +1471,7 @@ public sealed class ExportProgressDialog : Form
                 if (isContacts)
                 {
                     this.ImportContacts(this.ewsClient, this.currentPstFolder);
-                    // This return also skips the child loop at 1542, so subfolders of a contacts
+                    // This return also skips the child loop at the end, so subfolders of a contacts
                     // or appointments folder are reached only through the recursion inside
                     // ImportContacts and ImportCalendar.
                     return;
@@ -1654,8 +1655,9 @@ public sealed class ExportProgressDialog : Form
             }
         }
         // Children are visited whether or not this node was checked. For an unchecked node,
-        // destination is still the blank ExchangeFolderInfo from 1341 with a null Uri, so checked
-        // children fall into the null-Uri branch at 1442 and are created under the mailbox root.
+        // destination is still the blank ExchangeFolderInfo made at the start, with a null Uri, so
+        // checked children fall into the null-Uri branch above and are created under the mailbox
+        // root.
         bool hasChildren = node.Nodes.Count > 0;
         if (hasChildren)
         {
@@ -1723,8 +1725,9 @@ public sealed class ExportProgressDialog : Form
                     {
                         using (StreamWriter writer = new StreamWriter(this.GetLogFilePath(), true))
                         {
-                            // When the cast at 1586 throws, contact still holds the previous
-                            // contact, or the blank one from 1571, so the logged name is that one.
+                            // When the cast above throws, contact still holds the previous
+                            // contact, or the blank one made before the loop, so the logged name
+                            // is that one.
                             writer.WriteLine(string.Concat(new object[]
                             {
                                 DateTime.Now,
@@ -1762,7 +1765,7 @@ public sealed class ExportProgressDialog : Form
     {
         // A folder whose display name contains this text goes to the calendar subfolder import
         // instead of the main calendar. The check is made again for every subfolder reached by the
-        // recursion at 1726.
+        // recursion below.
         bool isCalendarSubfolder = folder.DisplayName.Contains(StringLookup.avd(-1998030474));
         if (isCalendarSubfolder)
         {
