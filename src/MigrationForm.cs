@@ -335,8 +335,8 @@ public sealed partial class MigrationForm : Form {
                                     }
                                 }
 
-                                catch (Exception exception2) {
-                                    MessageBox.Show(exception2.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                                catch (Exception exception) {
+                                    MessageBox.Show(exception.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                     return;
                                 }
                             }
@@ -349,15 +349,15 @@ public sealed partial class MigrationForm : Form {
                     }
                 }
 
-                catch (WebException exception3) {
-                    MessageBox.Show(exception3.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                catch (WebException exception) {
+                    MessageBox.Show(exception.Message, "Error!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
 
-                catch (Exception exception4) {
+                catch (Exception exception) {
                     // Exceptions whose message is exactly "Pipe is broken" are dropped without a
                     // dialog; any other message shows the connection error.
-                    if ((exception4.Message != "Pipe is broken")) {
-                        MessageBox.Show("Can't connect to your mailbox, Please make sure you have credentials corrected or try again.", exception4.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    if ((exception.Message != "Pipe is broken")) {
+                        MessageBox.Show("Can't connect to your mailbox, Please make sure you have credentials corrected or try again.", exception.Message, MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     }
                 }
             }
@@ -405,10 +405,10 @@ public sealed partial class MigrationForm : Form {
         this.MigrateMailFolder(mailboxInfo, folder, this.GetExchangeClient().GetFolderInfo(mailboxInfo.RootUri));
     }
 
-    private void MigrateContacts(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
+    private void MigrateContacts(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder) {
         MailboxContactFolderContext context = new MailboxContactFolderContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         try {
             int counter = 0;
             this.Invoke(new MethodInvoker(context.StartFolder));
@@ -460,10 +460,10 @@ public sealed partial class MigrationForm : Form {
         }
     }
 
-    private void MigrateCalendar(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
+    private void MigrateCalendar(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder) {
         CalendarFolderContext context = new CalendarFolderContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         try {
             int counter = 0;
             this.Invoke(new MethodInvoker(context.StartFolder));
@@ -525,10 +525,10 @@ public sealed partial class MigrationForm : Form {
     /// Exchange tasks cannot be appended as messages, so each MapiTask is copied field by field
     /// into an ExchangeTask.
     /// </summary>
-    private void MigrateTasks(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
+    private void MigrateTasks(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder) {
         TaskFolderContext context = new TaskFolderContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         try {
             int counter = 0;
             this.Invoke(new MethodInvoker(context.StartFolder));
@@ -544,52 +544,52 @@ public sealed partial class MigrationForm : Form {
 
                 try {
                     task = (MapiTask)messageContext.Message.ToMapiMessageItem();
-                    ExchangeTask task2 = new ExchangeTask();
-                    task2.Subject = task.Subject;
-                    task2.Status = task.Status;
-                    task2.StartDate = task.StartDate;
-                    task2.PercentComplete = (float)task.PercentComplete;
-                    task2.Body = task.Body;
-                    task2.DueDate = task.DueDate;
-                    task2.CompletionDate = task.DateCompleted;
+                    ExchangeTask exchangeTask = new ExchangeTask();
+                    exchangeTask.Subject = task.Subject;
+                    exchangeTask.Status = task.Status;
+                    exchangeTask.StartDate = task.StartDate;
+                    exchangeTask.PercentComplete = (float)task.PercentComplete;
+                    exchangeTask.Body = task.Body;
+                    exchangeTask.DueDate = task.DueDate;
+                    exchangeTask.CompletionDate = task.DateCompleted;
                     foreach (MapiAttachment attachment in task.Attachments) {
                         // GetFileName strips any directory part from the attachment name so the
                         // file lands directly in the temp directory. A null file name makes
                         // Path.Combine throw, and the whole task is then logged as failed.
                         string tempFile = Path.Combine(Path.GetTempPath(), Path.GetFileName(attachment.FileName));
                         attachment.Save(tempFile);
-                        task2.Attachments.Add(new Attachment(tempFile));
+                        exchangeTask.Attachments.Add(new Attachment(tempFile));
                         // The temp file is deleted right after the Attachment is built, so this
                         // relies on the constructor having read the file content. Attachments with
                         // the same name reuse the same temp path one after another.
                         File.Delete(tempFile);
                     }
 
-                    task2.ActualWork = task.ActualEffort;
+                    exchangeTask.ActualWork = task.ActualEffort;
                     // Task recipients become attendees by e-mail address only; display names are
                     // not kept.
                     foreach (MapiRecipient recipient in task.Recipients) {
-                        task2.Attendees.Add(recipient.EmailAddress);
+                        exchangeTask.Attendees.Add(recipient.EmailAddress);
                     }
 
-                    task2.BillingInformation = task.Billing;
+                    exchangeTask.BillingInformation = task.Billing;
                     if ((task.Companies != null)) {
-                        foreach (string str in task.Companies) {
-                            task2.Companies.Add(str);
+                        foreach (string company in task.Companies) {
+                            exchangeTask.Companies.Add(company);
                         }
                     }
 
-                    task2.Mileage = task.Mileage;
-                    task2.ReminderDate = task.ReminderTime;
+                    exchangeTask.Mileage = task.Mileage;
+                    exchangeTask.ReminderDate = task.ReminderTime;
                     // Tasks are filtered by the day part of DueDate, inclusive at both ends.
                     if ((this.useDateFilter)) {
-                        if (((task2.DueDate.Date >= this.fromDate.Date) && (task2.DueDate.Date <= this.toDate.Date))) {
-                            this.GetExchangeClient().CreateTask(mailboxInfo.TasksUri, task2);
+                        if (((exchangeTask.DueDate.Date >= this.fromDate.Date) && (exchangeTask.DueDate.Date <= this.toDate.Date))) {
+                            this.GetExchangeClient().CreateTask(mailboxInfo.TasksUri, exchangeTask);
                         }
                     }
 
                     else {
-                        this.GetExchangeClient().CreateTask(mailboxInfo.TasksUri, task2);
+                        this.GetExchangeClient().CreateTask(mailboxInfo.TasksUri, exchangeTask);
                     }
 
                     this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
@@ -616,10 +616,10 @@ public sealed partial class MigrationForm : Form {
         }
     }
 
-    private void MigrateMailFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder, ExchangeFolderInfo newfolder) {
+    private void MigrateMailFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder, ExchangeFolderInfo parentFolder) {
         GenericFolderContext context = new GenericFolderContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         ExchangeFolderInfo info = new ExchangeFolderInfo();
         string displayName = context.Folder.DisplayName;
         // Here only exact names are routed. A folder named "Contacts" falls through to the mail
@@ -642,12 +642,12 @@ public sealed partial class MigrationForm : Form {
         if ((displayName == "Inbox")) {
             // A top-level Inbox maps onto the mailbox Inbox. An Inbox nested deeper becomes a
             // subfolder named "Inbox" under its migrated parent.
-            if ((newfolder.Uri == mailboxInfo.RootUri)) {
+            if ((parentFolder.Uri == mailboxInfo.RootUri)) {
                 info = this.GetExchangeClient().GetFolderInfo(mailboxInfo.InboxUri);
             }
 
-            else if ((!this.GetExchangeClient().FolderExists(newfolder.Uri, displayName, out info))) {
-                info = this.GetExchangeClient().CreateFolder(newfolder.Uri, displayName);
+            else if ((!this.GetExchangeClient().FolderExists(parentFolder.Uri, displayName, out info))) {
+                info = this.GetExchangeClient().CreateFolder(parentFolder.Uri, displayName);
             }
         }
 
@@ -679,12 +679,12 @@ public sealed partial class MigrationForm : Form {
             info = this.GetExchangeClient().GetFolderInfo(mailboxInfo.JournalUri);
         }
 
-        else if ((this.GetExchangeClient().FolderExists(newfolder.Uri, displayName))) {
-            this.GetExchangeClient().FolderExists(newfolder.Uri, displayName, out info);
+        else if ((this.GetExchangeClient().FolderExists(parentFolder.Uri, displayName))) {
+            this.GetExchangeClient().FolderExists(parentFolder.Uri, displayName, out info);
         }
 
         else {
-            info = this.GetExchangeClient().CreateFolder(newfolder.Uri, displayName);
+            info = this.GetExchangeClient().CreateFolder(parentFolder.Uri, displayName);
         }
 
         try {
@@ -694,12 +694,12 @@ public sealed partial class MigrationForm : Form {
             try {
                 // A folder found or created above, well-known ones included, is kept.
                 if (((info == null) || (info.Uri == null))) {
-                    if ((!this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName))) {
-                        info = this.GetExchangeClient().CreateFolder(newfolder.Uri, context.Folder.DisplayName);
+                    if ((!this.GetExchangeClient().FolderExists(parentFolder.Uri, context.Folder.DisplayName))) {
+                        info = this.GetExchangeClient().CreateFolder(parentFolder.Uri, context.Folder.DisplayName);
                     }
 
                     else {
-                        this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName, out info);
+                        this.GetExchangeClient().FolderExists(parentFolder.Uri, context.Folder.DisplayName, out info);
                     }
                 }
             }
@@ -757,10 +757,10 @@ public sealed partial class MigrationForm : Form {
         }
     }
 
-    private void MigrateFolderToTarget(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder, ExchangeFolderInfo newfolder) {
+    private void MigrateFolderToTarget(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder, ExchangeFolderInfo parentFolder) {
         FolderMigrationContext context = new FolderMigrationContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         ExchangeFolderInfo info = new ExchangeFolderInfo();
         try {
             int counter = 0;
@@ -772,8 +772,8 @@ public sealed partial class MigrationForm : Form {
                 // then stays an empty ExchangeFolderInfo, and those items go to the calendar
                 // instead.
                 if (((context.Folder.ContainerClass != "IPF.Appointment") || !this.calendarToMailbox)) {
-                    if ((!this.GetExchangeClient().FolderExists(newfolder.Uri, context.Folder.DisplayName, out info))) {
-                        info = this.GetExchangeClient().CreateFolder(newfolder.Uri, context.Folder.DisplayName);
+                    if ((!this.GetExchangeClient().FolderExists(parentFolder.Uri, context.Folder.DisplayName, out info))) {
+                        info = this.GetExchangeClient().CreateFolder(parentFolder.Uri, context.Folder.DisplayName);
                     }
                 }
             }
@@ -896,12 +896,12 @@ public sealed partial class MigrationForm : Form {
         }
     }
 
-    private void MigrateContactsToFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
+    private void MigrateContactsToFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder) {
         ContactFolderContext context = new ContactFolderContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         ExchangeFolderInfo info = new ExchangeFolderInfo();
-        ExchangeFolderInfo folder2 = new ExchangeFolderInfo();
+        ExchangeFolderInfo contactsFolder = new ExchangeFolderInfo();
         try {
             int counter = 0;
             this.Invoke(new MethodInvoker(context.StartFolder));
@@ -914,8 +914,8 @@ public sealed partial class MigrationForm : Form {
                     if ((!this.GetExchangeClient().FolderExists(mailboxInfo.RootUri, this.targetFolderName, out info))) {
                         info = this.GetExchangeClient().CreateFolder(mailboxInfo.RootUri, this.targetFolderName);
                     }
-                    if ((!this.GetExchangeClient().FolderExists(info.Uri, "Contacts", out folder2))) {
-                        folder2 = this.GetExchangeClient().CreateFolder(info.Uri, "Contacts");
+                    if ((!this.GetExchangeClient().FolderExists(info.Uri, "Contacts", out contactsFolder))) {
+                        contactsFolder = this.GetExchangeClient().CreateFolder(info.Uri, "Contacts");
                     }
                 }
             }
@@ -945,7 +945,7 @@ public sealed partial class MigrationForm : Form {
                         contact.Save(stream, ContactSaveFormat.Mht);
                         stream.Position = 0;
                         MailMessage mail = MailMessage.Load(stream);
-                        this.GetExchangeClient().AppendMessage(folder2.Uri, mail);
+                        this.GetExchangeClient().AppendMessage(contactsFolder.Uri, mail);
                     }
 
                     this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
@@ -972,12 +972,12 @@ public sealed partial class MigrationForm : Form {
         }
     }
 
-    private void MigrateCalendarToFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo ecFolder) {
+    private void MigrateCalendarToFolder(ExchangeMailboxInfo mailboxInfo, FolderInfo pstFolder) {
         CalendarFolderItemContext context = new CalendarFolderItemContext();
         context.Owner = this;
-        context.Folder = ecFolder;
+        context.Folder = pstFolder;
         ExchangeFolderInfo info = new ExchangeFolderInfo();
-        ExchangeFolderInfo folder2 = new ExchangeFolderInfo();
+        ExchangeFolderInfo calendarFolder = new ExchangeFolderInfo();
         try {
             int counter = 0;
             this.Invoke(new MethodInvoker(context.StartFolder));
@@ -989,8 +989,8 @@ public sealed partial class MigrationForm : Form {
                     if ((!this.GetExchangeClient().FolderExists(mailboxInfo.RootUri, this.targetFolderName, out info))) {
                         info = this.GetExchangeClient().CreateFolder(mailboxInfo.RootUri, this.targetFolderName);
                     }
-                    if ((!this.GetExchangeClient().FolderExists(info.Uri, "Calendar", out folder2))) {
-                        folder2 = this.GetExchangeClient().CreateFolder(info.Uri, "Calendar");
+                    if ((!this.GetExchangeClient().FolderExists(info.Uri, "Calendar", out calendarFolder))) {
+                        calendarFolder = this.GetExchangeClient().CreateFolder(info.Uri, "Calendar");
                     }
                 }
             }
@@ -1011,9 +1011,9 @@ public sealed partial class MigrationForm : Form {
                     calendar = (MapiCalendar)messageContext.Message.ToMapiMessageItem();
                     // The Msg copy is built for every item, but only the non-mailbox path appends
                     // it.
-                    MemoryStream icsfile = new MemoryStream();
-                    calendar.Save(icsfile, AppointmentSaveFormat.Msg);
-                    icsfile.Position = 0;
+                    MemoryStream calendarStream = new MemoryStream();
+                    calendar.Save(calendarStream, AppointmentSaveFormat.Msg);
+                    calendarStream.Position = 0;
                     // Appointments are filtered by the day part of EndDate, inclusive at both
                     // ends, before the destination is chosen.
                     if ((this.useDateFilter)) {
@@ -1023,7 +1023,7 @@ public sealed partial class MigrationForm : Form {
                             }
 
                             else {
-                                this.GetExchangeClient().AppendMessage(folder2.Uri, MailMessage.Load(icsfile));
+                                this.GetExchangeClient().AppendMessage(calendarFolder.Uri, MailMessage.Load(calendarStream));
                             }
                         }
                     }
@@ -1033,7 +1033,7 @@ public sealed partial class MigrationForm : Form {
                     }
 
                     else {
-                        this.GetExchangeClient().AppendMessage(folder2.Uri, MailMessage.Load(icsfile));
+                        this.GetExchangeClient().AppendMessage(calendarFolder.Uri, MailMessage.Load(calendarStream));
                     }
 
                     this.Invoke(messageContext.FolderContext.ProgressStepInvoker ?? (messageContext.FolderContext.ProgressStepInvoker = new MethodInvoker(messageContext.FolderContext.AdvanceProgress)));
