@@ -82,20 +82,20 @@ public sealed partial class MailImportForm : Form
                     {
                         {
                             var li = new ListViewItem();
-                            string[] test = line.Split(',');
+                            string[] fields = line.Split(',');
 
                             // Only rows whose first field contains this lookup string are kept. A
-                            // kept row with no comma throws at test[1]; the catch then shows the
+                            // kept row with no comma throws at fields[1]; the catch then shows the
                             // message, and the rows read before it stay loaded.
-                            if (test[0].Contains(StringLookup.Get(-1998036752)))
+                            if (fields[0].Contains(StringLookup.Get(-1998036752)))
                             {
-                                li.Text = test[0];
+                                li.Text = fields[0];
 
                                 var user = new ImportItem();
-                                user.SetEmailAddress(test[0]);
-                                user.SetPstFilePath(test[1]);
+                                user.SetEmailAddress(fields[0]);
+                                user.SetPstFilePath(fields[1]);
                                 this.Users.Add(user);
-                                li.SubItems.Add(test[1]);
+                                li.SubItems.Add(fields[1]);
                                 // A new ListViewItem is never already in the collection, so every
                                 // kept row is added. This keeps row i in step with Users[i].
                                 if (!lstFolderList.Items.Contains(li))
@@ -176,20 +176,20 @@ public sealed partial class MailImportForm : Form
             }
             // The MBOX path is used when chkMboxFIle is checked; otherwise the prefix text is
             // used, which may be empty.
-            string BaskupLocation = (chkMboxFIle.Checked) ? txtMBOXFilePath.Text : txtPrefix.Text;
+            string targetFolderName = (chkMboxFIle.Checked) ? txtMBOXFilePath.Text : txtPrefix.Text;
 
 
             // Both dates are always passed. chkNonArchiveMailbox tells the migration whether they
             // apply.
-            MigrationForm v = new MigrationForm(GetEwsClient(), filterbyuser, check,
-                rdoMailbox.Checked, BaskupLocation, chkNonArchiveMailbox.Checked,
+            MigrationForm migrationForm = new MigrationForm(GetEwsClient(), filterbyuser, check,
+                rdoMailbox.Checked, targetFolderName, chkNonArchiveMailbox.Checked,
                 dtFromDate.Value, dtToDate.Value, ckbDefaultFolderPath.Checked, txtMailBackupLocation.Text,
                 deletesourceitem.Checked, lockfolder.Checked, fromscrath.Checked
                 );
 
-            if (v.ShowDialog() == DialogResult.OK)
+            if (migrationForm.ShowDialog() == DialogResult.OK)
             {
-                MessageBox.Show(string.Concat(v.GetProgress(), StringLookup.Get(-1998036570)),
+                MessageBox.Show(string.Concat(migrationForm.GetProgress(), StringLookup.Get(-1998036570)),
                     StringLookup.Get(-1998036634), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             else
@@ -217,8 +217,8 @@ public sealed partial class MailImportForm : Form
 
     void ClickSampleFormat(object sender, LinkLabelLinkClickedEventArgs e)
     {
-        HelpDialog Sample = new HelpDialog();
-        Sample.ShowDialog();
+        HelpDialog sampleDialog = new HelpDialog();
+        sampleDialog.ShowDialog();
 
     }
 
